@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class DragRotateCon : MonoBehaviour {
+    public Vector3 chooseRotate = Vector3.zero;
+    void Start()
+    {
+        GetComponent<SpriteDrag>().OnBeginDragAction += SetRotate;
+        GetComponent<SpriteDrag>().OnEndDragAction += SetRotateZero; ;
+    }
+
+    void SetRotate(SpriteDrag sd)
+    {
+    }
+    void SetRotateZero(SpriteDrag sd)
+    {
+    }
+
+}

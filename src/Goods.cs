@@ -1,0 +1,20 @@
+using UnityEngine;
+using ItemType = Item.ItemType;
+using BuildType = Item.BuildType;
+using DG;
+using DG.Tweening;
+
+public class Goods{
+    public ItemType type;
+    public bool isBuy;
+    public int itemIdx = -1;
+    public string iapId = string.Empty;
+
+    public Goods(ItemType type, int itemIdx, string iapId, bool isBuy){
+        this.type = type;
+        this.itemIdx = itemIdx;
+        this.iapId = iapId;
+        this.isBuy = isBuy;
+    }
+
+}
