@@ -5,6 +5,8 @@ using UnityEngine.SceneManagement;
 
 public class Item : MonoBehaviour
 {
+    public enum ItemType { }
+    public enum BuildType { }
     public bool draged = false;
     public string itemName; // “people”,“animal”
 

@@ -409,11 +409,11 @@ public class PeoplescrollCon : MonoBehaviour {
     /// <summary>
     /// 设置拖拽
     /// </summary>
-    /// <param name="temp"></param>
+    /// <param name="isChoose"></param>
     /// 
-    public void SetisChoose(bool temp)
+    public void SetisChoose(bool isChoose)
     {
-        ischoose = temp;
+        ischoose = isChoose;
     }
 
     bool PeopleisDrag()
