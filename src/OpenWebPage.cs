@@ -37,7 +37,7 @@ public class OpenWebPage
         {
             return;
         }
-       
+        Application.OpenURL(url);
         
     }
 

@@ -317,6 +317,7 @@ namespace UnityEngine
             if (!cache.TryGetValue(key, out var o))
             {
                 string n = Path.GetFileName(path);
+                Console.WriteLine("art: blank placeholder for " + path);
                 cache[key] = o = art == typeof(Sprite) ? Sprite.Create(new Texture2D(100, 100) { name = n }, new Rect(0, 0, 100, 100), new Vector2(0.5f, 0.5f))
                     : art == typeof(Texture2D) ? new Texture2D(100, 100) : art == typeof(AudioClip) ? new AudioClip() : (Object)new Font();
                 o.name = n;
