@@ -27,7 +27,12 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction a) => calls.Remove(a);
         public void RemoveAllListeners() => calls.Clear();
         public void Invoke() { foreach (var c in calls.ToArray()) c(); }
-        internal override UnityEventBase CloneRemapped(Dictionary<Object, Object> map) => new UnityEvent { calls = Remap(calls, map) };
+        internal override UnityEventBase CloneRemapped(Dictionary<Object, Object> map)
+        {
+            var e = (UnityEvent)Activator.CreateInstance(GetType(), true);
+            e.calls = Remap(calls, map);
+            return e;
+        }
     }
 
     public class UnityEvent<T0> : UnityEventBase
@@ -37,7 +42,12 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction<T0> a) => calls.Remove(a);
         public void RemoveAllListeners() => calls.Clear();
         public void Invoke(T0 arg) { foreach (var c in calls.ToArray()) c(arg); }
-        internal override UnityEventBase CloneRemapped(Dictionary<Object, Object> map) => new UnityEvent<T0> { calls = Remap(calls, map) };
+        internal override UnityEventBase CloneRemapped(Dictionary<Object, Object> map)
+        {
+            var e = (UnityEvent<T0>)Activator.CreateInstance(GetType(), true);
+            e.calls = Remap(calls, map);
+            return e;
+        }
     }
 }
 
