@@ -53,6 +53,7 @@ public class CameraMove : MonoBehaviour {
                 {
                     m_isDown = true;
                     m_mousePressPosition = Input.mousePosition;     //记录按下的位置
+                    preDragPosition = Input.mousePosition;
                     // Stops any running tween that targets this component's transform, so a new
                     // press halts a glide.
                     transform.DOKill();

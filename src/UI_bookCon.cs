@@ -98,9 +98,9 @@ public class UI_bookCon : MonoBehaviour {
         switch (SceneManager.GetActiveScene().name)
         {
             case "laboratory":
-                num = UnityEngine.Random.Range(0, 4);
+                num = UnityEngine.Random.Range(0, 5);
                 while ((int)cpoint == num)
-                    num = UnityEngine.Random.Range(0, 4);
+                    num = UnityEngine.Random.Range(0, 5);
                 cpoint = (kPoints)num;
                 transform.Find("book/txtRect/txt_message").GetComponent<Text>().text = UIjsondata[cpoint.ToString()].ToString();
                 currentVoice = cpoint.ToString();

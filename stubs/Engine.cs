@@ -35,9 +35,12 @@ namespace UnityEngine
             try { prefabs[path] = build(); } finally { assetMode = was; }
         }
 
-        public static void Press(Vector3 screen) => pointer.Enqueue((0, screen));
-        public static void MoveTo(Vector3 screen) => pointer.Enqueue((1, screen));
-        public static void Release() => pointer.Enqueue((2, Input.mousePosition));
+        static Vector3 lastPointer;
+        public static void Press(Vector3 screen) => pointer.Enqueue((0, lastPointer = screen));
+        public static void MoveTo(Vector3 screen) => pointer.Enqueue((1, lastPointer = screen));
+        public static void Release() => pointer.Enqueue((2, lastPointer));
+        /// <summary>Releases the button with the pointer at a new place in the same frame.</summary>
+        public static void Release(Vector3 screen) => pointer.Enqueue((2, lastPointer = screen));
 
         public static void Run(float seconds, float deltaTime = 1 / 30f)
         {
@@ -187,7 +190,7 @@ namespace UnityEngine
         {
             foreach (var r in roots.ToArray()) { r.destroyed = true; foreach (var c in r.components) c.destroyed = true; }
             roots.Clear(); coroutines.Clear(); scenes.Clear(); prefabs.Clear(); pendingDestroy.Clear(); pointer.Clear();
-            pendingScene = null; activeScene = ""; assetMode = building = inFrame = false; frameCount = 0;
+            pendingScene = null; activeScene = ""; lastPointer = Vector3.zero; assetMode = building = inFrame = false; frameCount = 0;
             Time.time = 0; Time.deltaTime = 1 / 30f;
             Input.Reset();
             PlayerPrefs.file = null; PlayerPrefs.DeleteAll();

@@ -50,4 +50,29 @@ public static class World
     public static string Text(Transform root, string path) => root.Find(path).GetComponent<Text>().text;
     public static object Call(object target, string method, params object[] args) =>
         target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, args);
+
+    /// <summary>A sprite with a box collider, as the house and plant scenes hold their things.</summary>
+    public static GameObject Sprite(string name, Vector3 position, Vector2 size, Transform parent = null)
+    {
+        var go = new GameObject(name);
+        if (parent != null) go.transform.SetParent(parent, false);
+        go.transform.position = position;
+        go.AddComponent<SpriteRenderer>();
+        go.AddComponent<BoxCollider2D>().size = size;
+        return go;
+    }
+
+    public static Vector3 Screen(Vector3 world) => Camera.main.WorldToScreenPoint(world);
+
+    /// <summary>Presses at a world point, moves through the others a frame each, and releases.</summary>
+    public static void Drag(params Vector3[] worldPoints)
+    {
+        Engine.Press(Screen(worldPoints[0]));
+        Engine.Frame();
+        for (int i = 1; i < worldPoints.Length; i++) { Engine.MoveTo(Screen(worldPoints[i])); Engine.Frame(); }
+        Engine.Release();
+        Engine.Frame();
+    }
+
+    public static void Tap(Vector3 world) => Drag(world);
 }
