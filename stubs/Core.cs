@@ -107,15 +107,18 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => transform.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => transform.GetComponentInParent<T>();
 
+        /// <summary>An active object with that name, or whose hierarchy path ends with that path.</summary>
         public static GameObject Find(string path)
         {
+            bool rooted = path.StartsWith("/");
             string[] parts = path.Trim('/').Split('/');
             foreach (GameObject g in Engine.AllLive())
             {
-                if (g.name != parts[0] || !g.activeInHierarchy) continue;
-                if (path.StartsWith("/") && g.transform.parent != null) continue;
-                Transform t = parts.Length == 1 ? g.transform : g.transform.Find(string.Join("/", parts.Skip(1)));
-                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                if (!g.activeInHierarchy || g.name != parts[parts.Length - 1]) continue;
+                Transform t = g.transform;
+                bool ok = true;
+                for (int i = parts.Length - 2; i >= 0 && ok; i--) { t = t.parent; ok = t != null && t.name == parts[i]; }
+                if (ok && (!rooted || t.parent == null)) return g;
             }
             return null;
         }

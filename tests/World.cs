@@ -34,6 +34,13 @@ public static class World
         Assert.Equal("startscene", SceneManager.GetActiveScene().name);
     }
 
+    /// <summary>Builds objects as a scene holds them: wired before their Awake runs.</summary>
+    public static void Build(string scene, Action build)
+    {
+        Engine.AddScene(scene, build);
+        SceneManager.LoadScene(scene);
+    }
+
     /// <summary>What the game and the stand-ins print while the action runs.</summary>
     public static string Output(Action action)
     {
