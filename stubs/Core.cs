@@ -41,7 +41,9 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.keep = true;
+            // As in the engine, only a root object is kept; for a child it does nothing.
+            if (go != null && go.transform.parent == null) go.keep = true;
+            else if (go != null) Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects.");
         }
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object =>
