@@ -25,8 +25,10 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => !(o is null) && !o.destroyed;
         public override bool Equals(object o) => o is Object other ? this == other : o is null && destroyed;
-        public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
-        public int GetInstanceID() => GetHashCode();
+        [NonSerialized] readonly int instanceId = ++lastId;
+        static int lastId;
+        public override int GetHashCode() => instanceId;
+        public int GetInstanceID() => instanceId;
         public override string ToString() => name + " (" + GetType().Name + ")";
 
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, null);

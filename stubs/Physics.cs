@@ -111,7 +111,7 @@ namespace UnityEngine
                     if (!(a.isTrigger || b.isTrigger) || a.gameObject == b.gameObject) continue;
                     Rect ra = a.Box, rb = b.Box;
                     if (ra.xMin > rb.xMax || rb.xMin > ra.xMax || ra.yMin > rb.yMax || rb.yMin > ra.yMax) continue;
-                    now.Add((a, b));
+                    now.Add(a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a));
                 }
             foreach (var p in touching.ToArray()) if (!now.Contains(p)) Both(p, "OnTriggerExit2D");
             foreach (var p in now) Both(p, touching.Contains(p) ? "OnTriggerStay2D" : "OnTriggerEnter2D");

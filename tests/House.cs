@@ -73,6 +73,7 @@ public class House
         root.AddComponent<SpriteRenderer>();
         var p = root.AddComponent<People>();
         p.sleepSoundName = "sleep_sound";
+        p.handZ = -0.1f;
         foreach (string side in new[] { "Left", "Right" })
         {
             Transform arm = Part(side + "Arm", root.transform, new Vector3(side == "Left" ? -0.7f : 0.7f, 0.2f, 0), false);
@@ -152,7 +153,8 @@ public class House
             Box("table", "table", new Vector3(-4, -2, 0), h.staticGoods);
             Container bed = Box("bed", "bed", new Vector3(4, -2, 0), h.staticGoods, 1, true);
             Part("quilt", bed.transform, Vector3.zero).gameObject.AddComponent<Quilt>();
-            Box("bedroom_chair", "bedroom_chair", new Vector3(-4, 7, 0), h.staticGoods, 1, true);
+            Box("bedroom_chair", "bedroom_chair", new Vector3(1, -1, 0), h.staticGoods, 1, true);
+            Box("closestool", "closestool", new Vector3(-4, 7, 0), h.staticGoods, 1, true);
             Transform trash = Part("trashcan", h.staticGoods, new Vector3(-7, -2, 0), false);
             World.Sprite("bin", new Vector3(-7, -2, 0), Vector2.one, trash).layer = Layer("Trash");
             Part("Place", trash, new Vector3(0, 0.5f, 0), false);
@@ -163,7 +165,7 @@ public class House
             foreach (string name in scenePeople) { Thing(name, "people", new Vector3(x, -3.5f, 0), h.dynimic); x -= 2; }
 
             h.chooser = Part("PeopleChoose", goodsGo.transform, new Vector3(0, -8, 0), false);
-            World.Sprite("moveCollider", new Vector3(0, -8, 0), new Vector2(18, 2), h.chooser);
+            World.Sprite("moveCollider", new Vector3(0, -8, 1), new Vector2(18, 4), h.chooser);
             Container can = Box("Container", "peopleCan", new Vector3(0, -8, 0), h.chooser, -1);
             can.GetComponent<BoxCollider2D>().enabled = false;
             Transform placeRoot = Part("Place", can.transform, Vector3.zero, false);

@@ -37,4 +37,214 @@ public class HouseTests
         Assert.NotNull(h.Get("boy1"));
         Assert.Null(GameObject.Find("Canvas/loading"));
     }
+
+    /// <summary>Drags a thing so that it lands at a point (PlayGoods holds it by its origin, offset by (-0.5, 0.3)).</summary>
+    static void Drop(Transform item, Vector3 at, Vector3 grab = default)
+    {
+        Vector3 p = item.position + grab;
+        World.Drag(p, p + new Vector3(0.2f, 0.2f, 0), at + new Vector3(0.5f, -0.3f, 0));
+    }
+
+    static int Order(Transform t) => t.GetComponent<SpriteRenderer>().sortingOrder;
+
+    [Fact]
+    public void J13_ATapPutsTheThingBackAndTrashTakesIt()
+    {
+        House h = House.Build("Home");
+        Transform cup = h.Get("cup");
+        Vector3 start = cup.position;
+        Vector3 p = World.Screen(start);
+        Engine.Press(p); Engine.Frame();
+        Engine.MoveTo(p + new Vector3(30, 30, 0)); Engine.Frame();
+        Engine.Release(); Engine.Frame();
+        Assert.Equal(start, cup.position);
+        Assert.Equal(3000, Order(cup));
+
+        Drop(cup, new Vector3(-7, -1.8f, 0));
+        Engine.Run(1.2f);
+        Assert.True(cup == null);
+        Assert.Equal("", PlayerPrefs.GetString("cupGameObjectPath"));
+    }
+
+    [Fact]
+    public void J13_ContainersTakeRelatedThingsWhileThereIsRoomElseTheGroundDoes()
+    {
+        House h = House.Build("Home");
+        Transform table = h.Get("table");
+        table.Find("1").GetComponent<Place>().capacity = 1;
+        Transform apple = h.Get("apple"), cup = h.Get("cup"), brush = h.Get("toothbrush");
+        Drop(apple, new Vector3(-4, -1.8f, 0));
+        Engine.Run(0.6f);
+        Assert.Same(table.Find("1"), apple.parent);
+        Assert.Equal(table.position + table.Find("1").localPosition, apple.position);
+        Assert.Equal(50, Order(apple));
+
+        Drop(cup, new Vector3(-4, -1.8f, 0));
+        Engine.Run(0.6f);
+        Assert.Same(h.dynimic, cup.parent);
+        Assert.Equal(new Vector3(-5, -4, 0), cup.position);
+
+        Drop(brush, new Vector3(4.8f, -3, 0));
+        Engine.Run(0.6f);
+        Assert.Equal(new Vector3(5, -3.5f, 0), brush.position);
+        Assert.Equal(2990, Order(brush));
+
+        Drop(brush, new Vector3(0, 2.5f, 0));
+        Engine.Run(0.6f);
+        Assert.Equal(new Vector3(-2, -4, 0), brush.position);
+        Assert.Equal(3000, Order(brush));
+
+        GameObject.Find("Game/Rooms/ALlivingRoom/Ground").GetComponent<PositionController>().groundName = "yard";
+        Drop(cup, new Vector3(-5, -3, 0));
+        Engine.Run(0.6f);
+        Assert.Equal(new Vector3(-5, -3, 0), cup.position);
+        Assert.Equal(20000, Order(cup));
+    }
+
+    [Fact]
+    public void J13_PeopleTakeTheStairsSwitchFloorsByTheSlabAndStandApart()
+    {
+        House h = House.Build("Home", "boy1", "girl1");
+        Transform boy = h.Get("boy1"), girl = h.Get("girl1");
+        Assert.Equal(1, System.Math.Abs(Order(boy) - Order(girl)));
+
+        Drop(boy, new Vector3(7.5f, 0, 0));
+        Engine.Run(0.6f);
+        Assert.Equal(new Vector3(6, 7, 0), boy.position);
+        Assert.Equal(10, Camera.main.transform.position.y, 3);
+
+        h.cameraCon.GoFloor1();
+        Engine.Run(0.6f);
+        Vector3 p = World.Screen(girl.position);
+        Engine.Press(p); Engine.Frame();
+        Engine.MoveTo(World.Screen(new Vector3(-4, 3.4f, 0))); Engine.Frame();
+        Engine.Run(1.1f);
+        Engine.Release(); Engine.Frame();
+        Engine.Run(0.6f);
+        Assert.Equal(10, Camera.main.transform.position.y, 3);
+    }
+
+    static string Sprite(Transform t, string path) => t.Find(path).GetComponent<SpriteRenderer>().sprite?.name;
+
+    [Fact]
+    public void J14_ASleeperWakesWhenPickedUpSitsOnAChairSleepsInBedAndLeavesTheClosestoolWithAFlush()
+    {
+        PlayerPrefs.SetInt("boy1People_State", 2);
+        House h = House.Build("Home", "boy1");
+        Transform boy = h.Get("boy1");
+        Transform person = boy.Find("people");
+        Assert.Equal("eyes_close", Sprite(person, "Head/Eye"));
+        Assert.Equal(90, boy.localEulerAngles.z, 1);
+        Assert.True(person.Find("Sleeping").GetComponent<Particle2DSystem>().isPlaying);
+
+        Vector3 p = World.Screen(boy.position);
+        Engine.Press(p); Engine.Frame();
+        Engine.MoveTo(p + new Vector3(40, 40, 0)); Engine.Frame();
+        Engine.Run(0.6f);
+        Assert.Equal("eyes_open", Sprite(person, "Head/Eye"));
+        Assert.Equal(345, person.Find("LeftLeg").localEulerAngles.z, 1);
+        Assert.Equal(0, boy.localEulerAngles.z, 1);
+        Engine.Release(); Engine.Frame();
+
+        Drop(boy, new Vector3(1, -0.8f, 0));
+        Engine.Run(0.6f);
+        Assert.Equal("bedroom_chair", boy.parent.parent.name);
+        Assert.Equal("leg_left_sit", Sprite(person, "LeftLeg/Leg"));
+
+        Drop(boy, new Vector3(4, -1.8f, 0), new Vector3(0, 0.8f, 0));
+        Engine.Run(0.6f);
+        Assert.Equal("bed", boy.parent.parent.name);
+        Assert.Equal("quilt2", Sprite(h.Get("bed"), "quilt"));
+        Assert.Equal("eyes_close", Sprite(person, "Head/Eye"));
+        boy.GetComponent<Item>().Serialize();
+        Assert.Equal(2, PlayerPrefs.GetInt("boy1People_State"));
+
+        Transform closestool = h.Get("closestool");
+        boy.SetParent(closestool.Find("1"), false);
+        Engine.Frame();
+        Assert.Contains("audio: play flush_sound", World.Output(() => boy.SetParent(h.dynimic)));
+    }
+
+    [Fact]
+    public void J14_PeopleBlinkEatTakeThingsInHandBrushAndChangeClothes()
+    {
+        House h = House.Build("Home", "boy1");
+        Transform boy = h.Get("boy1"), person = boy.Find("people");
+        for (int i = 0; i < 240 && Sprite(person, "Head/Eye") != "eyes_close"; i++) Engine.Frame();
+        Assert.Equal("eyes_close", Sprite(person, "Head/Eye"));
+        Engine.Run(0.6f);
+        Assert.Equal("eyes_open", Sprite(person, "Head/Eye"));
+
+        Transform cup = h.Get("cup");
+        Vector3 arm = person.Find("LeftArm/Arm").position;
+        Drop(cup, arm);
+        Engine.Run(0.6f);
+        Assert.Equal("people/LeftArm/Container/Place", Util.GetGameObjectPath(cup.parent, boy));
+        Drop(cup, new Vector3(4.8f, -3, 0));
+        Engine.Run(0.6f);
+        Assert.Same(h.dynimic, cup.parent);
+
+        Transform apple = h.Get("apple");
+        string log = World.Output(() => { Drop(apple, person.Find("Head/Mouth/Eat").position); Engine.Run(2); });
+        Assert.Contains("audio: play eat_sound", log);
+        Assert.True(apple == null);
+
+        Transform brush = h.Get("toothbrush");
+        brush.gameObject.AddComponent<ToothBrush>();
+        Vector3 p = World.Screen(brush.position);
+        Engine.Press(p); Engine.Frame();
+        Engine.MoveTo(p + new Vector3(20, 20, 0)); Engine.Frame();
+        Engine.MoveTo(World.Screen(person.Find("Head/Mouth/Tooth").position + new Vector3(0.5f, -0.3f, 0))); Engine.Frame(); Engine.Frame();
+        Assert.True(brush.GetComponent<ToothBrush>().IsOn());
+        Assert.True(person.Find("Head/Mouth/Tooth/ToothpasteBubble1").GetComponent<Particle2DSystem>().isPlaying);
+        Engine.MoveTo(World.Screen(new Vector3(6, -3, 0))); Engine.Frame(); Engine.Frame();
+        Assert.False(brush.GetComponent<ToothBrush>().IsOn());
+        Engine.Release(); Engine.Frame();
+
+        Transform clothes = h.Get("clothes");
+        clothes.gameObject.AddComponent<Clothes>().idx = 3;
+        Engine.Frame();
+        Drop(clothes, person.position + new Vector3(0, 0.5f, 0));
+        Engine.Run(1.2f);
+        Assert.Equal(3, PlayerPrefs.GetInt("boy1_DressIndex"));
+        Assert.Equal(1, clothes.GetComponent<Clothes>().idx);
+        Assert.Equal("torso_clothes", Sprite(person, "Body/Cloth"));
+        Assert.Equal(new Vector3(-2, -4, 0), clothes.position);
+    }
+
+    [Fact]
+    public void J14_CapClothesAndLabCoatPicturesFollowWhereTheyLie()
+    {
+        House h = House.Build("Home");
+        var cap = World.Sprite("cap", Vector3.zero, Vector2.one).AddComponent<Cap>();
+        var hook = World.Sprite("Head", Vector3.zero, Vector2.one);
+        var place = new GameObject("1").AddComponent<Place>();
+        place.type = hook.transform;
+        place.transform.SetParent(hook.transform);
+        cap.transform.SetParent(place.transform);
+        Assert.Equal("cap1", cap.GetComponent<SpriteRenderer>().sprite.name);
+        cap.transform.SetParent(h.dynimic);
+        Assert.Equal("cap", cap.GetComponent<SpriteRenderer>().sprite.name);
+
+        Transform clothes = h.Get("clothes");
+        clothes.gameObject.AddComponent<Clothes>().idx = 2;
+        hook.name = "hanger";
+        Engine.Frame();
+        clothes.SetParent(place.transform);
+        Assert.Equal("clothes0", clothes.GetComponent<SpriteRenderer>().sprite.name);
+
+        GameObject coat = World.Sprite("coat", Vector3.zero, Vector2.one, h.dynimic);
+        coat.AddComponent<SpriteDrag>();
+        var lab = coat.AddComponent<laboratoryCloth>();
+        lab.DynimicType = Resources.Load<Sprite>("coat_floor");
+        lab.staticType = Resources.Load<Sprite>("coat_hung");
+        lab.chooseType = Resources.Load<Sprite>("coat_held");
+        Engine.Frame();
+        coat.transform.SetParent(place.transform);
+        Assert.Equal("coat_hung", coat.GetComponent<SpriteRenderer>().sprite.name);
+        lab.ChangeToChooseType(null);
+        Assert.Equal("coat_held", coat.GetComponent<SpriteRenderer>().sprite.name);
+        coat.transform.SetParent(h.dynimic);
+        Assert.Equal("coat_floor", coat.GetComponent<SpriteRenderer>().sprite.name);
+    }
 }
