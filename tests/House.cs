@@ -165,7 +165,7 @@ public class House
             foreach (string name in scenePeople) { Thing(name, "people", new Vector3(x, -3.5f, 0), h.dynimic); x -= 2; }
 
             h.chooser = Part("PeopleChoose", goodsGo.transform, new Vector3(0, -8, 0), false);
-            World.Sprite("moveCollider", new Vector3(0, -8, 1), new Vector2(18, 4), h.chooser);
+            World.Sprite("moveCollider", new Vector3(0, -8, 1), new Vector2(18, 6), h.chooser);
             Container can = Box("Container", "peopleCan", new Vector3(0, -8, 0), h.chooser, -1);
             can.GetComponent<BoxCollider2D>().enabled = false;
             Transform placeRoot = Part("Place", can.transform, Vector3.zero, false);
@@ -197,7 +197,13 @@ public class House
             Button choose = Scenes.Btn("btn_choose", h.canvas);
             choose.gameObject.AddComponent<DOTweenAnimation>().autoPlay = false;
             h.chooseButton = choose.gameObject.AddComponent<UI_choosepeople>();
-            h.chooseButton.camMove = h.cameraCon;
+            h.chooseButton.camMove = cam.gameObject.AddComponent<HorizontalCameraCon>();
+            h.chooseButton.camMove.cam = cam.transform;
+            h.chooseButton.camMove.leftBottomTrans = h.cameraCon.leftBottomTrans;
+            h.chooseButton.camMove.rightTopTrans = h.cameraCon.rightTopTrans;
+            Transform bar = Scenes.Ui("chooseBar", h.canvas).transform;
+            Scenes.Btn("btn_quit", bar);
+            bar.gameObject.AddComponent<chooseButton>().choosePeople = h.chooser;
             h.chooseButton.choosepeople = h.chooser;
 
             h.game = gameGo.AddComponent<Game>();

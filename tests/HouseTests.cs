@@ -247,4 +247,95 @@ public class HouseTests
         coat.transform.SetParent(h.dynimic);
         Assert.Equal("coat_floor", coat.GetComponent<SpriteRenderer>().sprite.name);
     }
+
+    [Fact]
+    public void J12_RefreshSavesNothingStairsChangeFloorsAndTheGuideShowsThreeTimes()
+    {
+        House h = House.Build("Home");
+        Assert.True(h.game.newbieGuideInFloor1Stairs.gameObject.activeSelf);
+        h.game.OnTouchStairs1(null);
+        Engine.Run(0.6f);
+        Assert.Equal(10, Camera.main.transform.position.y, 3);
+        Assert.False(h.game.newbieGuideInFloor1Stairs.gameObject.activeSelf);
+        h.game.OnTouchStairs2(null);
+        Engine.Run(0.6f);
+        Assert.Equal(0, Camera.main.transform.position.y, 3);
+
+        h.game.OnBtnRefreshAction(null);
+        Engine.Frame();
+        Assert.Equal(0, PlayerPrefs.GetInt("Serialized"));
+        Assert.Empty(PlayerPrefsX.GetStringArray("ItemsInHome"));
+        h = House.Build("Home");
+        var touch = h.game.gameObject.AddComponent<SpriteTouch>();
+        h.game.OnTouchOut(touch);
+        Engine.Frame();
+        Assert.Equal("startscene", SceneManager.GetActiveScene().name);
+        Assert.False(touch.enabled);
+        Assert.Equal(1, PlayerPrefs.GetInt("Serialized"));
+        h = House.Build("Home");
+        Assert.Equal(3, PlayerPrefs.GetInt("newbieGuideInFloor1Stairs"));
+        h = House.Build("Home");
+        Assert.False(h.game.newbieGuideInFloor1Stairs.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void J15_TheChooserOpensScrollsLetsAPersonOutAndCloses()
+    {
+        House h = House.Build("Home");
+        Engine.Frame();
+        Assert.Contains("ad: interstitial categorypage", World.Output(() => { World.Click(h.canvas, "btn_choose"); Engine.Run(0.6f); }));
+        Assert.Equal(2, Camera.main.transform.position.y, 3);
+        Assert.Equal(8000, h.canvas.GetComponent<Canvas>().sortingOrder);
+        Transform row = h.scroll.Place.Find("1");
+        Transform first = row.GetChild(0);
+        float y = first.position.y - 0.5f;
+        World.Drag(new Vector3(7, y, 0), new Vector3(7, y, 0), new Vector3(4.5f, y, 0));
+        Assert.Equal(-0.84f, h.scroll.Place.localPosition.x, 2);
+        Engine.Run(0.6f);
+        World.Drag(new Vector3(7.5f, y, 0), new Vector3(7.5f, y, 0), new Vector3(-8.5f, y, 0));
+        Assert.Equal(-5, h.scroll.Place.localPosition.x, 3);
+        Engine.Run(0.6f);
+
+        first = row.GetChild(3);
+        Vector3 p = World.Screen(first.position);
+        Engine.Press(p); Engine.Frame();
+        Engine.MoveTo(p + new Vector3(0, 160, 0)); Engine.Frame();
+        Engine.Frame();
+        Engine.MoveTo(World.Screen(new Vector3(-0.5f, -0.3f, 0))); Engine.Frame();
+        Engine.Release(); Engine.Frame();
+        Engine.Run(0.6f);
+        Assert.Same(h.dynimic, first.parent);
+        Assert.Equal(new Vector3(-2, -4, 0), first.position);
+        Assert.Equal(7, row.childCount);
+        Engine.Run(0.6f);
+        Assert.True(row.GetChild(0).position.x < row.GetChild(1).position.x);
+
+        Engine.Run(10.5f);
+        Assert.False(h.chooser.gameObject.activeSelf);
+        Assert.Equal(0, Camera.main.transform.position.y, 3);
+        h.chooseButton.CloseChoosePeople();
+        Engine.Run(0.3f);
+        Assert.True(h.chooser.gameObject.activeSelf);
+        World.Click(h.canvas, "chooseBar/btn_quit");
+        h.chooseButton.CloseChoosePeople();
+        Engine.Run(0.3f);
+        Assert.False(h.chooser.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void J15_WhatChooserPeopleCarryInTheLaboratoryIsSavedAndComesBack()
+    {
+        House h = House.Build("laboratory");
+        Transform hand = h.scroll.Place.Find("1/girl1/people/LeftArm/Container/Place");
+        h.Get("cup").SetParent(hand, false);
+        h.game.OnBtnBackAction(h.canvas.Find("btn_choose").GetComponent<UnityEngine.UI.Button>());
+        Engine.Frame();
+        Assert.Contains("cup", PlayerPrefsX.GetStringArray("ItemsInlaboratoryPeopleCan"));
+
+        h = House.Build("laboratory");
+        Engine.Run(0.5f);
+        hand = h.scroll.Place.Find("1/girl1/people/LeftArm/Container/Place");
+        Assert.Equal("cup", hand.GetChild(0).name);
+        Assert.Single(Object.FindObjectsOfType<Item>(), i => i.name == "cup");
+    }
 }
