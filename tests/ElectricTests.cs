@@ -528,4 +528,69 @@ public class ElectricTests
         Assert.Equal(angle, valve.rotatefan1.eulerAngles.z, 3);
         Assert.Equal(90, GameData.instance.GetelectricNum());
     }
+
+    [Fact]
+    public void J22_ThePlantsDropsGoToTrashMouthContainerWallGroundAndHand()
+    {
+        Engine.AddPrefab("Prefab/people", House.Person);
+        Transform dynimic = null, boy = null;
+        World.Build("firepowerplant", () =>
+        {
+            Scenes.MainCamera();
+            var goods = new GameObject("Goods").transform;
+            dynimic = new GameObject("Dynimic").transform;
+            dynimic.SetParent(goods);
+            var stat = new GameObject("Static").transform;
+            stat.SetParent(goods);
+            foreach (var (name, layer, x) in new[] { ("trash", "Trash", -7f), ("mouth", "Eat", -4f) })
+            {
+                var group = new GameObject(name + "Group").transform;
+                group.SetParent(stat);
+                World.Sprite(name, new Vector3(x, 1, 0), Vector2.one, group).layer = House.Layer(layer);
+                new GameObject("Place").transform.SetParent(group);
+                group.Find("Place").position = new Vector3(x, 1.5f, 0);
+            }
+            House.Box("table", "table", new Vector3(0, 1, 0), stat);
+            World.Sprite("wall", new Vector3(4, 2, 0), new Vector2(2, 2), stat).layer = House.Layer("Wall");
+            GameObject ground = World.Sprite("ground", new Vector3(0, -4.5f, 0), new Vector2(30, 1), stat);
+            ground.layer = House.Layer("Ground");
+            var spots = ScriptableObject.CreateInstance<ScribbleCheckData>();
+            spots.checkPoints = new List<Vector2> { new Vector2(-5, 0.5f), new Vector2(4, 0.5f) };
+            var floor = ground.AddComponent<PositionController>();
+            floor.checkData = spots;
+            floor.groundName = "";
+            House.Thing("coal", "coal", new Vector3(-6, -3, 0), dynimic);
+            House.Thing("apple", "apple", new Vector3(-4, -3, 0), dynimic);
+            House.Thing("cup", "cup", new Vector3(-2, -3, 0), dynimic);
+            House.Thing("hat", "hat", new Vector3(0, -3, 0), dynimic);
+            boy = House.Thing("boy1", "people", new Vector3(3, -3, 0), dynimic).transform;
+            var playGood = goods.gameObject.AddComponent<firepowerplant_playGood>();
+            playGood.dynimicGoods = dynimic;
+            playGood.peoples = new List<Transform> { boy };
+        });
+        Engine.Run(0.2f);
+        Transform coal = dynimic.Find("coal"), apple = dynimic.Find("apple"), cup = dynimic.Find("cup"), hat = dynimic.Find("hat");
+        void Drop(Transform t, Vector3 at) => World.Drag(t.position, t.position + new Vector3(0.2f, 0, 0), at + new Vector3(0.5f, 0, 0));
+
+        Drop(coal, new Vector3(-7, 1.2f, 0));
+        Drop(apple, new Vector3(-4, 1.2f, 0));
+        Engine.Run(1.1f);
+        Assert.False(coal.gameObject.activeSelf);
+        Assert.False(apple.gameObject.activeSelf);
+
+        Drop(cup, boy.Find("people/LeftArm/Arm").position);
+        Engine.Run(0.6f);
+        Assert.Same(boy.Find("people/LeftArm/Container/Place"), cup.parent);
+        Drop(cup, new Vector3(-4, 1.2f, 0));
+        Engine.Run(0.6f);
+        Assert.Equal(new Vector3(-5, -4, 0), cup.position);
+        Drop(cup, new Vector3(0, 1.2f, 0));
+        Engine.Run(0.6f);
+        Assert.Equal("table", cup.parent.parent.name);
+
+        Drop(hat, new Vector3(4, 2.5f, 0));
+        Engine.Run(0.6f);
+        Assert.Equal(new Vector3(4, -4, 0), hat.position);
+        Assert.Equal(3000, hat.GetComponent<SpriteRenderer>().sortingOrder);
+    }
 }
