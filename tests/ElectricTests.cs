@@ -532,7 +532,7 @@ public class ElectricTests
     [Fact]
     public void J22_ThePlantsDropsGoToTrashMouthContainerWallGroundAndHand()
     {
-        Engine.AddPrefab("Prefab/people", House.Person);
+        Engine.AddPrefab("Prefab/people", HouseScene.Person);
         Transform dynimic = null, boy = null;
         World.Build("firepowerplant", () =>
         {
@@ -546,24 +546,24 @@ public class ElectricTests
             {
                 var group = new GameObject(name + "Group").transform;
                 group.SetParent(stat);
-                World.Sprite(name, new Vector3(x, 1, 0), Vector2.one, group).layer = House.Layer(layer);
+                World.Sprite(name, new Vector3(x, 1, 0), Vector2.one, group).layer = HouseScene.Layer(layer);
                 new GameObject("Place").transform.SetParent(group);
                 group.Find("Place").position = new Vector3(x, 1.5f, 0);
             }
-            House.Box("table", "table", new Vector3(0, 1, 0), stat);
-            World.Sprite("wall", new Vector3(4, 2, 0), new Vector2(2, 2), stat).layer = House.Layer("Wall");
+            HouseScene.Box("table", "table", new Vector3(0, 1, 0), stat);
+            World.Sprite("wall", new Vector3(4, 2, 0), new Vector2(2, 2), stat).layer = HouseScene.Layer("Wall");
             GameObject ground = World.Sprite("ground", new Vector3(0, -4.5f, 0), new Vector2(30, 1), stat);
-            ground.layer = House.Layer("Ground");
+            ground.layer = HouseScene.Layer("Ground");
             var spots = ScriptableObject.CreateInstance<ScribbleCheckData>();
             spots.checkPoints = new List<Vector2> { new Vector2(-5, 0.5f), new Vector2(4, 0.5f) };
             var floor = ground.AddComponent<PositionController>();
             floor.checkData = spots;
             floor.groundName = "";
-            House.Thing("coal", "coal", new Vector3(-6, -3, 0), dynimic);
-            House.Thing("apple", "apple", new Vector3(-4, -3, 0), dynimic);
-            House.Thing("cup", "cup", new Vector3(-2, -3, 0), dynimic);
-            House.Thing("hat", "hat", new Vector3(0, -3, 0), dynimic);
-            boy = House.Thing("boy1", "people", new Vector3(3, -3, 0), dynimic).transform;
+            HouseScene.Thing("coal", "coal", new Vector3(-6, -3, 0), dynimic);
+            HouseScene.Thing("apple", "apple", new Vector3(-4, -3, 0), dynimic);
+            HouseScene.Thing("cup", "cup", new Vector3(-2, -3, 0), dynimic);
+            HouseScene.Thing("hat", "hat", new Vector3(0, -3, 0), dynimic);
+            boy = HouseScene.Thing("boy1", "people", new Vector3(3, -3, 0), dynimic).transform;
             var playGood = goods.gameObject.AddComponent<firepowerplant_playGood>();
             playGood.dynimicGoods = dynimic;
             playGood.peoples = new List<Transform> { boy };

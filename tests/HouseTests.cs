@@ -12,7 +12,7 @@ public class HouseTests
     public void J12_ASavedSceneComesBackAndTheBackButtonSavesPeople()
     {
         GameData.instance.SavePeopleInscene(GameData.instance.peopleNames.FindAll(n => n != "boy1"), "Home");
-        House h = House.Build("Home", "boy1");
+        HouseScene h = HouseScene.Build("Home", "boy1");
         Assert.Null(h.scroll.Place.Find("1/boy1"));
         Assert.Equal(7, h.scroll.Place.Find("1").childCount);
         Assert.Equal(1, PlayerPrefs.GetInt("newbieGuideInFloor1Stairs"));
@@ -30,7 +30,7 @@ public class HouseTests
         Assert.Equal("Home", GameData.instance.GetPeopleRelation()["boy1"]);
         Assert.Equal("", GameData.instance.GetPeopleRelation()["girl1"]);
 
-        h = House.Build("Home", "boy1");
+        h = HouseScene.Build("Home", "boy1");
         Engine.Run(0.5f);
         Assert.Equal("table", h.Get("table/1/cup").parent.parent.name);
         Assert.Single(Object.FindObjectsOfType<Item>(), i => i.name == "cup");
@@ -50,7 +50,7 @@ public class HouseTests
     [Fact]
     public void J13_ATapPutsTheThingBackAndTrashTakesIt()
     {
-        House h = House.Build("Home");
+        HouseScene h = HouseScene.Build("Home");
         Transform cup = h.Get("cup");
         Vector3 start = cup.position;
         Vector3 p = World.Screen(start);
@@ -69,7 +69,7 @@ public class HouseTests
     [Fact]
     public void J13_ContainersTakeRelatedThingsWhileThereIsRoomElseTheGroundDoes()
     {
-        House h = House.Build("Home");
+        HouseScene h = HouseScene.Build("Home");
         Transform table = h.Get("table");
         table.Find("1").GetComponent<Place>().capacity = 1;
         Transform apple = h.Get("apple"), cup = h.Get("cup"), brush = h.Get("toothbrush");
@@ -104,7 +104,7 @@ public class HouseTests
     [Fact]
     public void J13_PeopleTakeTheStairsSwitchFloorsByTheSlabAndStandApart()
     {
-        House h = House.Build("Home", "boy1", "girl1");
+        HouseScene h = HouseScene.Build("Home", "boy1", "girl1");
         Transform boy = h.Get("boy1"), girl = h.Get("girl1");
         Assert.Equal(1, System.Math.Abs(Order(boy) - Order(girl)));
 
@@ -130,7 +130,7 @@ public class HouseTests
     public void J14_ASleeperWakesWhenPickedUpSitsOnAChairSleepsInBedAndLeavesTheClosestoolWithAFlush()
     {
         PlayerPrefs.SetInt("boy1People_State", 2);
-        House h = House.Build("Home", "boy1");
+        HouseScene h = HouseScene.Build("Home", "boy1");
         Transform boy = h.Get("boy1");
         Transform person = boy.Find("people");
         Assert.Equal("eyes_close", Sprite(person, "Head/Eye"));
@@ -168,7 +168,7 @@ public class HouseTests
     [Fact]
     public void J14_PeopleBlinkEatTakeThingsInHandBrushAndChangeClothes()
     {
-        House h = House.Build("Home", "boy1");
+        HouseScene h = HouseScene.Build("Home", "boy1");
         Transform boy = h.Get("boy1"), person = boy.Find("people");
         for (int i = 0; i < 240 && Sprite(person, "Head/Eye") != "eyes_close"; i++) Engine.Frame();
         Assert.Equal("eyes_close", Sprite(person, "Head/Eye"));
@@ -215,7 +215,7 @@ public class HouseTests
     [Fact]
     public void J14_CapClothesAndLabCoatPicturesFollowWhereTheyLie()
     {
-        House h = House.Build("Home");
+        HouseScene h = HouseScene.Build("Home");
         var cap = World.Sprite("cap", Vector3.zero, Vector2.one).AddComponent<Cap>();
         var hook = World.Sprite("Head", Vector3.zero, Vector2.one);
         var place = new GameObject("1").AddComponent<Place>();
@@ -251,7 +251,7 @@ public class HouseTests
     [Fact]
     public void J12_RefreshSavesNothingStairsChangeFloorsAndTheGuideShowsThreeTimes()
     {
-        House h = House.Build("Home");
+        HouseScene h = HouseScene.Build("Home");
         Assert.True(h.game.newbieGuideInFloor1Stairs.gameObject.activeSelf);
         h.game.OnTouchStairs1(null);
         Engine.Run(0.6f);
@@ -265,23 +265,23 @@ public class HouseTests
         Engine.Frame();
         Assert.Equal(0, PlayerPrefs.GetInt("Serialized"));
         Assert.Empty(PlayerPrefsX.GetStringArray("ItemsInHome"));
-        h = House.Build("Home");
+        h = HouseScene.Build("Home");
         var touch = h.game.gameObject.AddComponent<SpriteTouch>();
         h.game.OnTouchOut(touch);
         Engine.Frame();
         Assert.Equal("startscene", SceneManager.GetActiveScene().name);
         Assert.False(touch.enabled);
         Assert.Equal(1, PlayerPrefs.GetInt("Serialized"));
-        h = House.Build("Home");
+        h = HouseScene.Build("Home");
         Assert.Equal(3, PlayerPrefs.GetInt("newbieGuideInFloor1Stairs"));
-        h = House.Build("Home");
+        h = HouseScene.Build("Home");
         Assert.False(h.game.newbieGuideInFloor1Stairs.gameObject.activeSelf);
     }
 
     [Fact]
     public void J15_TheChooserOpensScrollsLetsAPersonOutAndCloses()
     {
-        House h = House.Build("Home");
+        HouseScene h = HouseScene.Build("Home");
         Engine.Frame();
         Assert.Contains("ad: interstitial categorypage", World.Output(() => { World.Click(h.canvas, "btn_choose"); Engine.Run(0.6f); }));
         Assert.Equal(2, Camera.main.transform.position.y, 3);
@@ -325,14 +325,14 @@ public class HouseTests
     [Fact]
     public void J15_WhatChooserPeopleCarryInTheLaboratoryIsSavedAndComesBack()
     {
-        House h = House.Build("laboratory");
+        HouseScene h = HouseScene.Build("laboratory");
         Transform hand = h.scroll.Place.Find("1/girl1/people/LeftArm/Container/Place");
         h.Get("cup").SetParent(hand, false);
         h.game.OnBtnBackAction(h.canvas.Find("btn_choose").GetComponent<UnityEngine.UI.Button>());
         Engine.Frame();
         Assert.Contains("cup", PlayerPrefsX.GetStringArray("ItemsInlaboratoryPeopleCan"));
 
-        h = House.Build("laboratory");
+        h = HouseScene.Build("laboratory");
         Engine.Run(0.5f);
         hand = h.scroll.Place.Find("1/girl1/people/LeftArm/Container/Place");
         Assert.Equal("cup", hand.GetChild(0).name);

@@ -80,12 +80,12 @@ public class LittleThingsTests
     [Fact]
     public void J19_CatBallDetergentCleanerAndFodderReactToDrags()
     {
-        House h = House.Build("Home");
-        GameObject cat = House.Thing("cat", "animal", new Vector3(-5, 0, 0), h.dynimic);
+        HouseScene h = HouseScene.Build("Home");
+        GameObject cat = HouseScene.Thing("cat", "animal", new Vector3(-5, 0, 0), h.dynimic);
         cat.AddComponent<Cat>();
-        GameObject ball = House.Thing("ball", "cup", new Vector3(-3, 0, 0), h.dynimic);
+        GameObject ball = HouseScene.Thing("ball", "cup", new Vector3(-3, 0, 0), h.dynimic);
         ball.AddComponent<Ball>();
-        GameObject soap = House.Thing("detergent", "cup", new Vector3(3, 0, 0), h.dynimic);
+        GameObject soap = HouseScene.Thing("detergent", "cup", new Vector3(3, 0, 0), h.dynimic);
         new GameObject("ParticlePos").transform.SetParent(soap.transform, false);
         var bubbles = new GameObject("bubbles").AddComponent<Particle2DSystem>();
         bubbles.playOnAwake = false;
@@ -93,10 +93,10 @@ public class LittleThingsTests
         detergent.bubble = new[] { bubbles };
         detergent.playGoods = h.goods.transform;
         detergent.workSoundName = "wash_sound";
-        GameObject cleaner = House.Thing("cleaner", "cup", new Vector3(5, 0, 0), h.dynimic);
+        GameObject cleaner = HouseScene.Thing("cleaner", "cup", new Vector3(5, 0, 0), h.dynimic);
         var extra = cleaner.AddComponent<ExtraBubbleCon>();
         extra.bubble = new GameObject("foam").transform;
-        GameObject feeder = House.Thing("fodder", "cup", new Vector3(6.5f, 0, 0), h.dynimic);
+        GameObject feeder = HouseScene.Thing("fodder", "cup", new Vector3(6.5f, 0, 0), h.dynimic);
         new GameObject("fodder2").transform.SetParent(feeder.transform, false);
         feeder.AddComponent<fodderRotateCon>().chooseRotate = new Vector3(0, 0, 45);
         feeder.AddComponent<DragRotateCon>();

@@ -7,7 +7,7 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class House
+public class HouseScene
 {
     public Game game;
     public PlayGoods goods;
@@ -123,7 +123,7 @@ public class House
     }
 
     /// <summary>Registers the person and item prefabs and builds the scene: every person waits in the chooser, scenePeople also stand in the house.</summary>
-    public static House Build(string scene, params string[] scenePeople)
+    public static HouseScene Build(string scene, params string[] scenePeople)
     {
         var things = new Dictionary<string, (string item, Vector3 at)>
         {
@@ -136,7 +136,7 @@ public class House
         foreach (var t in things) Engine.AddPrefab("Prefab/Items/" + t.Key, () => Thing(t.Key, t.Value.item, t.Value.at, null));
         foreach (string name in GameData.instance.peopleNames) Engine.AddPrefab("Prefab/Items/" + name, () => Thing(name, "people", Vector3.zero, null));
         Engine.AddScene("startscene", () => { });
-        var h = new House();
+        var h = new HouseScene();
         World.Build(scene, () =>
         {
             Camera cam = Scenes.MainCamera();
