@@ -194,12 +194,15 @@ public class HouseTests
         Vector3 p = World.Screen(brush.position);
         Engine.Press(p); Engine.Frame();
         Engine.MoveTo(p + new Vector3(20, 20, 0)); Engine.Frame();
-        Engine.MoveTo(World.Screen(person.Find("Head/Mouth/Tooth").position + new Vector3(0.5f, -0.3f, 0))); Engine.Frame(); Engine.Frame();
+        Engine.MoveTo(World.Screen(person.Find("Head/Mouth/Tooth").position + new Vector3(0.5f, -0.1f, 0))); Engine.Frame(); Engine.Frame();
         Assert.True(brush.GetComponent<ToothBrush>().IsOn());
         Assert.True(person.Find("Head/Mouth/Tooth/ToothpasteBubble1").GetComponent<Particle2DSystem>().isPlaying);
-        Engine.MoveTo(World.Screen(new Vector3(6, -3, 0))); Engine.Frame(); Engine.Frame();
-        Assert.False(brush.GetComponent<ToothBrush>().IsOn());
         Engine.Release(); Engine.Frame();
+        Assert.False(brush.GetComponent<ToothBrush>().IsOn());
+        Engine.Run(1.1f);
+        Assert.False(person.Find("Head/Mouth/Tooth/ToothpasteBubble1").GetComponent<Particle2DSystem>().isPlaying);
+        Assert.Same(h.dynimic, brush.parent);
+        Assert.Equal(-4, brush.position.y, 3);
 
         Transform clothes = h.Get("clothes");
         clothes.gameObject.AddComponent<Clothes>().idx = 3;
@@ -337,5 +340,17 @@ public class HouseTests
         hand = h.scroll.Place.Find("1/girl1/people/LeftArm/Container/Place");
         Assert.Equal("cup", hand.GetChild(0).name);
         Assert.Single(Object.FindObjectsOfType<Item>(), i => i.name == "cup");
+    }
+
+    [Fact]
+    public void J13_TheRelationTableAnswersFitsCarriedThingsAndContainers()
+    {
+        ContainerData data = ContainerData.instance;
+        Assert.Equal(2, data.GetObjsRelation("cup", "table"));
+        Assert.Equal(0, data.GetObjsRelation("coal", "table"));
+        Assert.Equal(-1, data.GetObjsRelation("cup", "moon"));
+        Assert.Equal(-1, data.GetObjsRelation("rocket", "table"));
+        Assert.Equal(new[] { "cup", "hat", "glasses", "toothbrush" }, data.GettakeChild());
+        Assert.Contains("peopleCan", data.GetAllContainer());
     }
 }
