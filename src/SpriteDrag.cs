@@ -54,7 +54,10 @@ public abstract class SpriteDragBase<T> : MonoBehaviour where T : SpriteDragBase
         {
             armed = PointerHits(gameObject);
             pressMouse = Input.mousePosition;
-            grabOffset = transform.position - Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            if (armed)
+            {
+                grabOffset = transform.position - Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            }
             return;
         }
         if (Input.GetMouseButtonUp(0))
@@ -85,6 +88,13 @@ public abstract class SpriteDragBase<T> : MonoBehaviour where T : SpriteDragBase
             transform.position = target;
         }
         OnDragAction?.Invoke((T)this);
+    }
+
+    /// <summary>A drag cut off by disabling ends without its end event.</summary>
+    void OnDisable()
+    {
+        armed = false;
+        dragging = false;
     }
 
     /// <summary>Returns the object to where the drag began.</summary>
