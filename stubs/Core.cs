@@ -47,7 +47,6 @@ namespace UnityEngine
             if (go != null && go.transform.parent == null) go.keep = true;
             else if (go != null) Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects.");
         }
-        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object =>
             Engine.AllLive().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
     }
@@ -126,7 +125,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => Engine.AllLive().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
     }
 
     public class Component : Object
@@ -140,7 +138,6 @@ namespace UnityEngine
         public bool CompareTag(string t) => go.tag == t;
         public T GetComponent<T>() => go.GetComponent<T>();
         public Component GetComponent(Type t) => go.GetComponent(t);
-        public Component GetComponent(string type) => go.components.FirstOrDefault(c => c.GetType().Name == type);
         public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => transform.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => transform.GetComponentsInChildren<T>(includeInactive);
@@ -173,7 +170,6 @@ namespace UnityEngine
     public class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float s) { seconds = s; } }
     public class WaitForEndOfFrame : YieldInstruction { }
     public class WaitUntil : CustomYieldInstruction { readonly Func<bool> p; public WaitUntil(Func<bool> p) { this.p = p; } public override bool keepWaiting => !p(); }
-    public class WaitWhile : CustomYieldInstruction { readonly Func<bool> p; public WaitWhile(Func<bool> p) { this.p = p; } public override bool keepWaiting => p(); }
 
     public class Coroutine : YieldInstruction
     {
@@ -234,9 +230,6 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine c) { if (c != null) c.done = true; }
         public void StopCoroutine(IEnumerator e) { foreach (var c in Engine.coroutines) if (c.root == e) c.done = true; }
         public void StopAllCoroutines() { foreach (var c in Engine.coroutines) if (c.owner == (object)this) c.done = true; }
-        public void Invoke(string method, float delay) { StartCoroutine(Later(method, delay)); }
-        IEnumerator Later(string method, float delay) { yield return new WaitForSeconds(delay); Engine.Send(this, method); }
-        public static void print(object message) => Debug.Log(message);
     }
 
     /// <summary>Copies objects for Instantiate: the hierarchy, each component's fields, and references into the copy.</summary>

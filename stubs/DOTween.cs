@@ -7,14 +7,15 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 
+// The namespace holds a type so that other assemblies can import it.
 namespace DG.Tweening.Plugins.Options { public struct VectorOptions { } }
 
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InExpo, OutExpo, InBounce, OutBounce, InOutBounce }
-    public enum LoopType { Restart, Yoyo, Incremental }
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum Ease { Linear, OutSine, InExpo, InBounce, OutBounce }
+    public enum LoopType { Restart, Yoyo }
+    public enum RotateMode { Fast, FastBeyond360 }
 
     public class Tween
     {
@@ -51,7 +52,6 @@ namespace DG.Tweening
         internal float Length => loops < 0 ? float.PositiveInfinity : duration * loops;
 
         public void Kill(bool complete = false) { killed = true; if (complete) onComplete?.Invoke(); }
-        public bool IsPlaying() => !killed;
     }
 
     public class Tweener : Tween { }
@@ -137,7 +137,6 @@ namespace DG.Tweening
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
         public static T SetEase<T>(this T t, Ease ease) where T : Tween => t;
         public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween { t.loops = loops; t.loopType = loopType; return t; }
-        public static T SetDelay<T>(this T t, float delay) where T : Tween => t;
     }
 
     public static class ShortcutExtensions

@@ -207,14 +207,10 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; } = 1 / 30f;
         public static float time { get; internal set; }
-        public static float unscaledDeltaTime => deltaTime;
-        public static float realtimeSinceStartup => time;
-        public static float timeScale { get; set; } = 1;
         public static int frameCount => Engine.frameCount;
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public struct Touch { public Vector2 position; public TouchPhase phase; public int fingerId; public Vector2 deltaPosition; }
+    public struct Touch { public int fingerId; }
 
     public static class Input
     {
@@ -242,16 +238,14 @@ namespace UnityEngine
         public static int height => 1080;
     }
 
-    public enum RuntimePlatform { WindowsEditor, OSXEditor, LinuxPlayer, IPhonePlayer, Android }
-    public enum SystemLanguage { Arabic, Chinese, ChineseSimplified, ChineseTraditional, Dutch, English, French, German, Italian, Japanese, Korean, Portuguese, Russian, Spanish, Turkish, Unknown }
+    public enum RuntimePlatform { LinuxPlayer, IPhonePlayer, Android }
+    public enum SystemLanguage { English }
 
     public static class Application
     {
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static SystemLanguage systemLanguage => SystemLanguage.English;
         public static void OpenURL(string url) => Console.WriteLine("open url: " + url);
-        public static void Quit() => Engine.Quit();
-        public static string persistentDataPath => Directory.GetCurrentDirectory();
     }
 
     public static class Debug
@@ -291,7 +285,6 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0) => values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteKey(string key) => values.Remove(key);
         public static void DeleteAll() => values.Clear();
     }
 

@@ -12,8 +12,6 @@ namespace UnityEngine
         public Vector2 offset;
         internal virtual bool Contains(Vector2 p) => false;
         internal virtual Rect Box => new Rect(transform.position.x, transform.position.y, 0, 0);
-        public Bounds bounds => new Bounds(new Vector3(Box.x + Box.width / 2, Box.y + Box.height / 2, transform.position.z), new Vector3(Box.width, Box.height, 0));
-        public bool OverlapPoint(Vector2 p) => Contains(p);
     }
 
     public class BoxCollider2D : Collider2D
@@ -52,7 +50,6 @@ namespace UnityEngine
             if (!added.TryGetValue(name, out int n)) added[name] = n = 8 + added.Count;
             return n;
         }
-        public static int GetMask(params string[] names) => names.Aggregate(0, (m, n) => m | 1 << NameToLayer(n));
         public static implicit operator int(LayerMask m) => m.value;
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
         internal static void Reset() => added.Clear();

@@ -84,18 +84,8 @@ namespace UnityEngine
         public Rect rect { get; private set; }
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; } = 100;
-        public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0));
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100) =>
             new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), pixelsPerUnit = pixelsPerUnit, name = texture.name };
-    }
-
-    public struct Bounds
-    {
-        public Vector3 center, size;
-        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-        public Vector3 extents => size / 2;
-        public Vector3 min => center - extents;
-        public Vector3 max => center + extents;
     }
 
     public class Material : Object
@@ -119,7 +109,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
     }
 
     public class SpriteMask : Renderer
@@ -137,7 +126,6 @@ namespace UnityEngine
         public bool isPlaying => playing;
         public void Play() => playing = true;
         public void Stop() => playing = false;
-        public void Clear() { }
     }
 
     public class AudioSource : Behaviour
@@ -145,14 +133,11 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public float volume = 1;
-        public bool mute;
-        public bool playOnAwake;
         [NonSerialized] bool playing;
         [NonSerialized] float endsAt;
         public bool isPlaying => playing;
         public void Play() { playing = true; endsAt = loop ? float.MaxValue : Time.time + 1; Console.WriteLine("audio: play " + clip?.name); }
         public void PlayDelayed(float delay) => Play();
-        public void PlayOneShot(AudioClip c) => Console.WriteLine("audio: play " + c?.name);
         public void Stop() { if (playing) Console.WriteLine("audio: stop " + clip?.name); playing = false; }
         // A placeholder clip lasts one second.
         internal override void EngineUpdate(float dt) { if (playing && Time.time >= endsAt) playing = false; }
@@ -172,7 +157,6 @@ namespace UnityEngine
     {
         public float length = 1;
         internal List<AnimationEvent> eventList = new List<AnimationEvent>();
-        public AnimationEvent[] events => eventList.ToArray();
         public void AddEvent(AnimationEvent e) => eventList.Add(e);
     }
 
@@ -195,7 +179,6 @@ namespace UnityEngine
         [NonSerialized] string state;
         [NonSerialized] float normalizedTime;
         public void CrossFade(string stateName, float transition, int layer = -1, float time = 0) { state = stateName; normalizedTime = time; }
-        public void Play(string stateName, int layer = -1, float time = 0) => CrossFade(stateName, 0, layer, time);
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { state = state, normalizedTime = normalizedTime };
         AnimationClip Clip => runtimeAnimatorController?.animationClips.FirstOrDefault(c => c != null && c.name == state);
         internal override void EngineUpdate(float dt)

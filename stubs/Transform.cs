@@ -34,11 +34,6 @@ namespace UnityEngine
         public int childCount => children.Count;
         public Transform GetChild(int i) => children[i];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
-        public int GetSiblingIndex() => parentT == null ? 0 : parentT.children.IndexOf(this);
-        public void SetSiblingIndex(int i) { if (parentT == null) return; parentT.children.Remove(this); parentT.children.Insert(Math.Clamp(i, 0, parentT.children.Count), this); }
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public bool IsChildOf(Transform p) => this == p || (parentT != null && parentT.IsChildOf(p));
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
@@ -85,9 +80,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale);
-        public Vector3 up => rotation * Vector3.up;
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -100,7 +92,6 @@ namespace UnityEngine
             v = Quaternion.Inverse(localRotation) * (v - localPosition);
             return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
         public void Rotate(Vector3 euler, Space space = Space.Self)
         {
@@ -108,12 +99,6 @@ namespace UnityEngine
             if (space == Space.Self) localRotation = localRotation * q; else rotation = q * rotation;
         }
         public void Rotate(float x, float y, float z, Space space = Space.Self) => Rotate(new Vector3(x, y, z), space);
-        public void Rotate(Vector3 axis, float angle, Space space = Space.Self)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            if (space == Space.Self) localRotation = localRotation * q; else rotation = q * rotation;
-        }
-        public void Translate(Vector3 d) => position = position + d;
 
         public Transform Find(string path)
         {
@@ -170,7 +155,6 @@ namespace UnityEngine
             get => anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot);
             set { Vector2 d = value - offsetMax; sizeDelta += d; anchoredPosition += Vector2.Scale(d, pivot); }
         }
-        public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
         internal Rect ScreenRect()
         {
             Vector3 p = position;

@@ -53,12 +53,9 @@ namespace UnityEngine.Events
 
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
     public class Canvas : Behaviour
     {
         public int sortingOrder;
-        public RenderMode renderMode;
-        public Camera worldCamera;
     }
 
     public static class RectTransformUtility
@@ -88,7 +85,6 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         public Sprite sprite;
-        public float fillAmount = 1;
         public void SetNativeSize()
         {
             if (sprite != null && rectTransform != null) rectTransform.sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height);
@@ -99,7 +95,6 @@ namespace UnityEngine.UI
     {
         public string text = "";
         public Font font;
-        public int fontSize = 14;
     }
 
     public class Selectable : Behaviour { public bool interactable = true; }
@@ -128,7 +123,6 @@ namespace UnityEngine.EventSystems
     {
         public PointerEventData(EventSystem es) : base(es) { }
         public Vector2 position, pressPosition, delta;
-        public GameObject pointerDrag, pointerPress;
     }
 
     public struct RaycastResult
@@ -142,9 +136,6 @@ namespace UnityEngine.EventSystems
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
 
     public class EventSystem : Behaviour
     {
