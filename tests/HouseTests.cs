@@ -22,6 +22,7 @@ public class HouseTests
         Assert.Equal("1", cup.parent.name);
         Assert.Equal("table", cup.parent.parent.name);
 
+        h.Get("toothbrush").SetParent(h.Get("boy1/people/LeftArm/Container/Place"), false);
         string log = World.Output(() => { h.game.OnBtnBackAction(h.canvas.Find("btn_choose").GetComponent<UnityEngine.UI.Button>()); Engine.Frame(); });
         Assert.Contains("ad: interstitial homepage", log);
         Assert.Equal("startscene", SceneManager.GetActiveScene().name);
@@ -34,7 +35,8 @@ public class HouseTests
         Engine.Run(0.5f);
         Assert.Equal("table", h.Get("table/1/cup").parent.parent.name);
         Assert.Single(Object.FindObjectsOfType<Item>(), i => i.name == "cup");
-        Assert.NotNull(h.Get("boy1"));
+        Assert.Equal("toothbrush", h.Get("boy1/people/LeftArm/Container/Place").GetChild(0).name);
+        Assert.Single(Object.FindObjectsOfType<Item>(), i => i.name == "toothbrush");
         Assert.Null(GameObject.Find("Canvas/loading"));
     }
 
