@@ -1,7 +1,8 @@
 /*
  * The parents' settings page, the GameSetting child of the GameManager object. Its "normal" panel
  * switches music and sound on and off; its "keepeye" panel switches eye protection, and switching it
- * off also ends a rest that is showing. btn_close hides the page.
+ * off also ends a rest that is showing. btn_close puts the page back under the GameManager object,
+ * which outlives the scenes, and hides it.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -18,6 +19,7 @@ public class GameSettingCon : MonoBehaviour
         transform.Find("btn_close").GetComponent<Button>().onClick.AddListener(() =>
         {
             AudioPlayer.Instance.PlayUIButtonSound();
+            transform.SetParent(GameManager.instance.transform);
             gameObject.SetActive(false);
         });
 

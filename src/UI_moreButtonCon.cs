@@ -43,6 +43,7 @@ public class UI_moreButtonCon : MonoBehaviour {
         transform.Find("more/btn_quit").GetComponent<Button>().onClick.AddListener(delegate ()
         {
             AudioPlayer.Instance.PlayUIButtonSound();
+            transform.Find("more").gameObject.SetActive(false);
         });
     }
 
