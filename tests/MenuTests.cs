@@ -1,5 +1,6 @@
 // J3..J11: locks, map, shop, parents' gate, more games, eye protection, settings, language, sound.
 using System;
+using LitJson;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -175,6 +176,9 @@ public class MenuTests
         World.Click(more.transform, "btn_more");
         Assert.True(panel.activeSelf);
         Assert.Equal("Human Body Girls", World.Text(content, "bg3/btn_child/txt_name"));
+        World.Click(panel.transform, "btn_quit");
+        Assert.False(panel.activeSelf);
+        World.Click(more.transform, "btn_more");
 
         World.Click(content, "bg2/btn_body");
         Assert.True(box.gameObject.activeSelf);
@@ -242,6 +246,11 @@ public class MenuTests
         Assert.Equal("Eye protection Off", World.Text(setting, "keepeye/btn_keepeye/txt"));
         World.Click(setting, "btn_close");
         Assert.False(setting.gameObject.activeSelf);
+
+        SceneManager.LoadScene("startscene");
+        Engine.Frame();
+        World.Click("Canvas/btn_parent");
+        Assert.True(World.Find("Canvas/GameSetting/normal"));
     }
 
     [Fact]
@@ -260,6 +269,23 @@ public class MenuTests
         Assert.True(lm.GetisArabic());
         lm.LoadObjectRelationship();
         Assert.Equal("1", lm.GetObjectRelation()["people"][0]["bed"].ToString());
+    }
+
+    [Fact]
+    public void J10_EveryLanguageHoldsEveryTextInItsOwnWords()
+    {
+        LanguageManager lm = LanguageManager.instance;
+        lm.LoadLanguage();
+        JsonData english = lm.GetEnglishLanguage();
+        foreach (string name in new[] { "English", "Portuguese", "French", "German", "Spanish", "Russian", "Italian",
+            "ChineseSimplified", "ChineseTraditional", "Korean", "Dutch", "Japanese" })
+        {
+            lm.setLangeuage(name);
+            JsonData texts = lm.GetUILanguage();
+            Assert.Equal(english.Count, texts.Count);
+            foreach (string key in english.Keys) Assert.NotEmpty(texts[key].ToString());
+            Assert.Equal(name == "English", texts["Close Now"].ToString() == "Close Now");
+        }
     }
 
     [Fact]
