@@ -103,7 +103,7 @@ namespace UnityEngine
         public Transform Find(string path)
         {
             Transform t = this;
-            foreach (string part in path.Split('/'))
+            foreach (string part in path.Split('/', StringSplitOptions.RemoveEmptyEntries))
             {
                 t = t.children.FirstOrDefault(c => c.name == part && !c.destroyed);
                 if (t == null) return null;

@@ -345,6 +345,25 @@ public class HouseTests
     }
 
     [Fact]
+    public void J15_AThingHeldInTheHouseGoesWithItsPersonIntoTheLaboratoryBar()
+    {
+        HouseScene h = HouseScene.Build("laboratory");
+        h.Get("toothbrush").SetParent(h.scroll.Place.Find("1/girl1/people/LeftArm/Container/Place"), false);
+        h.game.OnBtnBackAction(h.canvas.Find("btn_choose").GetComponent<UnityEngine.UI.Button>());
+        Engine.Frame();
+        h = HouseScene.Build("Home", "girl2");
+        Object.DestroyImmediate(h.Get("toothbrush").gameObject); // the game names each thing once
+        h.Get("cup").SetParent(h.Get("girl2/people/LeftArm/Container/Place"), false);
+        h.game.OnBtnBackAction(h.canvas.Find("btn_choose").GetComponent<UnityEngine.UI.Button>());
+        Engine.Frame();
+
+        h = HouseScene.Build("laboratory");
+        Engine.Run(0.5f);
+        Assert.Equal("cup", h.scroll.Place.Find("1/girl2/people/LeftArm/Container/Place").GetChild(0).name);
+        Assert.Equal("toothbrush", h.scroll.Place.Find("1/girl1/people/LeftArm/Container/Place").GetChild(0).name);
+    }
+
+    [Fact]
     public void J13_TheRelationTableAnswersFitsCarriedThingsAndContainers()
     {
         ContainerData data = ContainerData.instance;
