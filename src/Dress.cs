@@ -16,7 +16,7 @@ public class Dress : MonoBehaviour
         if(dressIndex > 0){
             this.dressIndex = dressIndex;
         }
-        GetComponentInChildren<People>().Dress(this.dressIndex);
+        ScheduleManager.Schedule(() => GetComponentInChildren<People>().Dress(this.dressIndex), Time.deltaTime * 2);
         
     }
 

@@ -23,6 +23,7 @@ public class HouseTests
         Assert.Equal("table", cup.parent.parent.name);
 
         h.Get("toothbrush").SetParent(h.Get("boy1/people/LeftArm/Container/Place"), false);
+        h.Get("boy1").GetComponent<Dress>().SetDress(4);
         string log = World.Output(() => { h.game.OnBtnBackAction(h.canvas.Find("btn_choose").GetComponent<UnityEngine.UI.Button>()); Engine.Frame(); });
         Assert.Contains("ad: interstitial homepage", log);
         Assert.Equal("startscene", SceneManager.GetActiveScene().name);
@@ -37,6 +38,7 @@ public class HouseTests
         Assert.Single(Object.FindObjectsOfType<Item>(), i => i.name == "cup");
         Assert.Equal("toothbrush", h.Get("boy1/people/LeftArm/Container/Place").GetChild(0).name);
         Assert.Single(Object.FindObjectsOfType<Item>(), i => i.name == "toothbrush");
+        Assert.Same(Resources.Load<Sprite>("Dress/4/torso_clothes"), h.Get("boy1/people/Body/Cloth").GetComponent<SpriteRenderer>().sprite);
         Assert.Null(GameObject.Find("Canvas/loading"));
     }
 
