@@ -10,9 +10,11 @@ public class DragRotateCon : MonoBehaviour {
 
     void SetRotate(SpriteDrag sd)
     {
+        transform.rotation = Quaternion.Euler(chooseRotate);
     }
     void SetRotateZero(SpriteDrag sd)
     {
+        transform.rotation = Quaternion.Euler(Vector3.zero);
     }
 
 }

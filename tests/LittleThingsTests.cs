@@ -99,7 +99,8 @@ public class LittleThingsTests
         GameObject feeder = HouseScene.Thing("fodder", "cup", new Vector3(6.5f, 0, 0), h.dynimic);
         new GameObject("fodder2").transform.SetParent(feeder.transform, false);
         feeder.AddComponent<fodderRotateCon>().chooseRotate = new Vector3(0, 0, 45);
-        feeder.AddComponent<DragRotateCon>();
+        GameObject spoon = HouseScene.Thing("spoon", "cup", new Vector3(6.5f, 1.5f, 0), h.dynimic);
+        spoon.AddComponent<DragRotateCon>().chooseRotate = new Vector3(0, 0, 30);
         h.goods.OnDeserialize();
         Engine.Frame();
 
@@ -132,6 +133,12 @@ public class LittleThingsTests
         Assert.True(feeder.transform.Find("fodder2").gameObject.activeSelf);
         Engine.Release(); Engine.Frame();
         Assert.Equal(0, Z(feeder.transform), 1);
+
+        Engine.Press(World.Screen(new Vector3(6.5f, 1.5f, 0))); Engine.Frame();
+        Engine.MoveTo(World.Screen(new Vector3(6.7f, 1.5f, 0))); Engine.Frame();
+        Assert.Equal(30, Z(spoon.transform), 1);
+        Engine.Release(); Engine.Frame();
+        Assert.Equal(0, Z(spoon.transform), 1);
     }
 
     [Fact]
