@@ -1,8 +1,8 @@
 /*
  * Appends an event at the end of every clip used by the Bones2D armatures under this object. It
  * forwards each such event, which carries the finished clip's name, to whoever has set
- * onAnimationEnd. Setup runs once from Start, so listeners can be attached in Awake or by other
- * scripts before the first frame.
+ * onAnimationEnd; a clip shared by several armatures gets only one. Setup runs once from Start,
+ * so listeners can be attached in Awake or by other scripts before the first frame.
  */
 using Bones2D;
 using UnityEngine;
@@ -42,19 +42,19 @@ public class AnimationEventUtil : MonoBehaviour {
 		for (int i = 0; i < armatures.Length; i++) {
 			Animator animator = armatures [i].animator;
 			if (null == animator || null == animator.runtimeAnimatorController) {
-				return;
+				continue;
 			}
 
 			RuntimeAnimatorController racMale = animator.runtimeAnimatorController;
 			
 			AnimationClip[] clipsMale = racMale.animationClips;
 			if (clipsMale == null || clipsMale.Length <= 0) {
-				return;
+				continue;
 			}
 			
 			foreach (AnimationClip clip in racMale.animationClips) {
 				
-				if (null != clip) {
+				if (null != clip && !System.Array.Exists(clip.events, e => e.functionName == "OnAnimationEnd")) {
 					AnimationEvent evnt = new AnimationEvent ();
 					// Placing the event at the clip length makes it fire on the clip's last frame;
 					// for example, a 1.5 s clip gets its event at time 1.5.
@@ -91,7 +91,7 @@ public class AnimationEventUtil : MonoBehaviour {
 		foreach(AnimationClip clip in racMale.animationClips)
 		{
 
-			if(null != clip)
+			if(null != clip && !System.Array.Exists(clip.events, e => e.functionName == "OnAnimationEnd"))
 			{
 				AnimationEvent  evnt = new AnimationEvent();
 				evnt.time = clip.length;

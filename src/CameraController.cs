@@ -41,7 +41,7 @@ public class CameraController : MonoBehaviour
         {
             Vector3 point = Input.mousePosition;
             point = Camera.main.ScreenToWorldPoint(point);
-            var hits = Physics2D.RaycastAll(new Vector3(point.x, point.y, -10), new Vector3(point.x, point.y, 10));
+            var hits = Physics2D.RaycastAll(new Vector3(point.x, point.y, -10), Vector2.zero);
             bool isContains = false;
             for (int i = 0; i < hits.Length; i++)
             {
@@ -52,7 +52,7 @@ public class CameraController : MonoBehaviour
                     break;
                 }
             }
-            if (isContains)
+            if (isContains && !Input.GetMouseButtonUp(0))
             {
                 return;
             }
@@ -79,6 +79,7 @@ public class CameraController : MonoBehaviour
                     float dragPosX = cam.transform.position.x - delta * Mathf.Sign(dis.x);
                     Vector3 pos = CheckCameraPosition(new Vector3(dragPosX, cam.transform.position.y, cam.transform.position.z));
                     cam.transform.position = pos;
+                    camPrePos = pos;
                 }
                 else
                 {
@@ -104,7 +105,7 @@ public class CameraController : MonoBehaviour
                     float dragPosX = cam.transform.position.x - 3f * Mathf.Sign(relative.x);
                     Vector3 pos = CheckCameraPosition(new Vector3(dragPosX, cam.transform.position.y, cam.transform.position.z));
                     
-                    float dis = Vector2.Distance(pos, Vector3.zero);
+                    float dis = Vector2.Distance(pos, cam.transform.position);
                     float time = dis / 2;
                     Debug.LogFormat("time {0} dis {1}", time, dis);
                     cam.transform.DOMove(pos, time, false).SetEase(Ease.OutSine);

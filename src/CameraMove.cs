@@ -84,9 +84,9 @@ public class CameraMove : MonoBehaviour {
                 // The release glide goes 1.5 units (0.3 × 5) against the last drag direction.
                 float x = mMapCamera.transform.position.x - delta * 5 * Mathf.Sign(offset.x);
                 Vector3 targetPos = new Vector3(x, mMapCamera.transform.position.y, mMapCamera.transform.position.z);
-                // Duration comes from the target's x/y distance to the origin divided by 5. For
-                // example, a target at (10, 0) glides for 2 seconds.
-                float dis = Vector2.Distance(targetPos, Vector3.zero);
+                // Duration comes from the x/y distance to the target divided by 5, so the 1.5 unit
+                // glide takes 0.3 seconds.
+                float dis = Vector2.Distance(targetPos, mMapCamera.transform.position);
                 MoveCameraToPosition(targetPos,dis/scrollSpeed );
             }
       

@@ -38,6 +38,7 @@ public class GameBase : MonoBehaviour
 
         RenderTexture.active = null;
         shareCamera.targetTexture = null;
+        Destroy(rt);
 
         //生成图片
         byte[] m_bytes = texture.EncodeToPNG();

@@ -32,7 +32,7 @@ public class HorizontalCameraCon : MonoBehaviour
         cameraHeight = _x * 2;
         cameraWidth = cameraHeight * _screenValue;
     }
-    void FixedUpdate()
+    void Update()
     {
         if (InputUtil.CheckMouseOnUI()) return;
 

@@ -158,6 +158,7 @@ namespace UnityEngine
         public float length = 1;
         internal List<AnimationEvent> eventList = new List<AnimationEvent>();
         public void AddEvent(AnimationEvent e) => eventList.Add(e);
+        public AnimationEvent[] events => eventList.ToArray();
     }
 
     public class RuntimeAnimatorController : Object

@@ -299,6 +299,16 @@ public class HelperTests
         con.GoFloor1();
         Engine.Run(0.6f);
         Assert.Equal(0, cam.position.y, 3);
+
+        Engine.Press(new Vector3(960, 540, 0)); Engine.Frame();
+        Engine.MoveTo(new Vector3(900, 540, 0)); Engine.Frame();
+        Engine.Release(); Engine.Frame();
+        Engine.Run(0.6f);
+        Assert.Equal(3.6f, cam.position.x, 3);
+        World.Sprite("far", new Vector3(15, 0, 0), Vector2.one).AddComponent<SpriteDrag>();
+        Engine.Press(new Vector3(1500, 540, 0)); Engine.Frame();
+        Engine.MoveTo(new Vector3(1400, 540, 0)); Engine.Frame();
+        Assert.Equal(3.9f, cam.position.x, 3);
     }
 
     [Fact]
@@ -340,6 +350,10 @@ public class HelperTests
         var events = new List<EventData>();
         util.onAnimationEnd = e => ended.Add(e.stringParameter);
         bones.onDragonBoneEvent += events.Add;
+        var twin = new GameObject("twin");
+        twin.AddComponent<Armature>().animator = twin.AddComponent<Animator>();
+        twin.GetComponent<Animator>().runtimeAnimatorController = animator.runtimeAnimatorController;
+        twin.AddComponent<AnimationEventUtil>();
         Engine.Frame();
         animator.CrossFade("walk", 0);
         Engine.Run(0.6f);
