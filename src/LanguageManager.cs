@@ -10,6 +10,8 @@ public class LanguageManager
 
     JsonData currentUILanguage;
 
+    JsonData currentObjRelation;
+
     bool isArabic;
 
     string CurrentLanguageName = string.Empty;
@@ -48,8 +50,8 @@ public class LanguageManager
     {
 
         string jsonStr = Resources.Load<TextAsset>("Language/ObjRelation").text;
-        UIjd = JsonMapper.ToObject(jsonStr);
-        currentUILanguage = UIjd["Language"][0];
+        JsonData relationjd = JsonMapper.ToObject(jsonStr);
+        currentObjRelation = relationjd["Language"][0];
     }
 
     public void setLangeuage(string country)
@@ -202,7 +204,7 @@ public class LanguageManager
 
     public JsonData GetObjectRelation()
     {
-        return UIjd["Language"][0];
+        return currentObjRelation;
 
     }
 

@@ -307,6 +307,10 @@ public class Localization
         {
             str = data.data[GetLanguage()];
         }
+        else if (data != null && data.data.ContainsKey("English"))
+        {
+            str = data.data["English"];
+        }
         return str;
     }
 
@@ -425,7 +429,7 @@ public class Localization
                 font = "Japanese";
                 break;
             case "ChineseSimplified":
-                font = "SimplifiedChinese";
+                font = "ChineseSimplified";
                 break;
             case "ChineseTraditional":
                 font = "ChineseTraditional";

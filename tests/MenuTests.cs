@@ -269,6 +269,9 @@ public class MenuTests
         Assert.True(lm.GetisArabic());
         lm.LoadObjectRelationship();
         Assert.Equal("1", lm.GetObjectRelation()["people"][0]["bed"].ToString());
+        lm.setLangeuage("Russian");
+        Assert.Equal("Rate Us", lm.GetEnglishLanguage()["Rate Us"].ToString());
+        Assert.NotEqual("Rate Us", lm.GetTargetStr("Rate Us"));
     }
 
     [Fact]
@@ -304,9 +307,10 @@ public class MenuTests
         loc.SetLanguageName("Chinese");
         Assert.Equal("ChineseSimplified", loc.GetLanguage());
         Assert.Equal("Chinese/", loc.GetVoiceFolder());
-        Assert.Equal("SimplifiedChinese", loc.GetLangeuageFont().name);
+        Assert.Equal("ChineseSimplified", loc.GetLangeuageFont().name);
         loc.SetLanguageName("Klingon");
         Assert.Equal("English/", loc.GetImageFolder());
+        Assert.Equal("YES", loc.LocalizedString("YesBtn"));
     }
 
     [Fact]
