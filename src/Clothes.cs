@@ -10,11 +10,11 @@ public class Clothes : MonoBehaviour
     void Start()
     {
         int dressIndex = PlayerPrefs.GetInt(transform.name + "_DressIndex",-1);
-        if(dressIndex > 0){
+        dynimic = GameObject.Find("Dynimic").transform;
+        if(dressIndex >= 0){
             idx = dressIndex;
             ShowClothes();
         }
-        dynimic = GameObject.Find("Dynimic").transform;
         transform.GetComponent<SpriteDrag>().OnBeginDragAction += ChangeToChooseType;
         transform.GetComponent<SpriteDrag>().OnEndDragAction += SetClothType;
     }

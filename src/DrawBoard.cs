@@ -38,6 +38,9 @@ public class DrawBoard : MonoBehaviour
     }
     void EndDraw(SpriteDrag sd)
     {
-        GameObject.Find("Game/Goods/Static/blackboard_bg/blackboard1/DrawLineTest").GetComponent<ScribbleTest>().SetDontdraw();
+        if (SceneManager.GetActiveScene().name == "laboratory")
+        {
+            GameObject.Find("Game/Goods/Static/blackboard_bg/blackboard1/DrawLineTest").GetComponent<ScribbleTest>().SetDontdraw();
+        }
     }
 }

@@ -261,6 +261,7 @@ public class Item : MonoBehaviour
                     clone.transform.localPosition = PlayerPrefsX.GetVector3(keyPre + "LocalPosition");
                     clone.GetComponent<SpriteRenderer>().sortingOrder = PlayerPrefs.GetInt(keyPre + "OrderInLayer");
                     clone.transform.localScale = Vector3.one;
+                    return clone;
                 }
             }
         }

@@ -16,6 +16,7 @@ public class LoadingCloseSelf : MonoBehaviour {
 
 	public void CLoseLoadingpage()
 	{
+		ADManager.instance.HideNativeAd();
 		this.gameObject.SetActive(false);
 		Destroy (this.gameObject);
 	}

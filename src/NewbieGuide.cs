@@ -70,10 +70,12 @@ public class NewbieGuide : MonoBehaviour {
         newbieGuide.transform.localPosition = pos;
 
         finger = newbieGuide.transform.Find("finger");
+		finger.gameObject.SetActive(true);
+		finger.DOKill();
 		clickEffect = newbieGuide.transform.Find ("click");
 		clickEffect.gameObject.SetActive(false);
 		// With the defaults the finger moves 0.1 units down over 0.5 seconds and back, repeating
-		// forever.
+		// until the next Touch or Drag.
 		finger.DOMove(finger.position + new Vector3(deltaX, deltaY, deltaZ), 0.5f).SetLoops(-1, LoopType.Yoyo);
 	}
 
@@ -84,13 +86,16 @@ public class NewbieGuide : MonoBehaviour {
         newbieGuide.transform.localScale = Vector3.one;
 
         finger = newbieGuide.transform.Find("finger");
+		finger.gameObject.SetActive(true);
+		finger.DOKill();
 		// Half the texture size divided by 100, so a 200×160 texture gives an offset of (1, -0.8,
 		// 0).
 		float deltaX = finger.GetComponent<SpriteRenderer>().sprite.texture.width / 2f / 100f;
 		float deltaY = finger.GetComponent<SpriteRenderer>().sprite.texture.height / 2f / 100f;
 		newbieGuide.transform.localPosition = pos + new Vector3(deltaX, -deltaY, 0f);
-		// The target gets the same offset so the drag path keeps its start-to-end shape.
-		to = to + new Vector3(deltaX, -deltaY, 0f);
+		// The target gets the same offset so the drag path keeps its start-to-end shape; both are
+		// in the parent's space.
+		to = parent.TransformPoint(to + new Vector3(deltaX, -deltaY, 0f));
 		clickEffect = newbieGuide.transform.Find ("click");
 		clickEffect.gameObject.SetActive(false);
 		finger.DOMove(to, 1f).SetLoops(-1, LoopType.Yoyo);

@@ -363,7 +363,7 @@ public class PeoplescrollCon : MonoBehaviour {
         {
             i = 360 - i;
         }
-        if ((i > 315 && i < 360) || (i > 0 && i < 45))
+        if ((i > 315 && i < 360) || (i >= 0 && i < 45))
         {
             return moveDirection.right;
         }

@@ -148,7 +148,7 @@ public class PlayGoods : MonoBehaviour
         if (spriteDrag.gameObject.GetComponentInChildren<People>() != null)
         {
             // The People component stays off for the whole drag and is turned back on in
-            // OnEndDragAction only after a real drop.
+            // OnEndDragAction, after a tap as after a real drop.
             spriteDrag.gameObject.GetComponentInChildren<People>().enabled = false;
         }
         string soundName = "click_sound";
@@ -173,6 +173,10 @@ public class PlayGoods : MonoBehaviour
     {
         waitFloorTime = 0f;
 
+        if (spriteDrag.gameObject.GetComponentInChildren<People>() != null)
+        {
+            spriteDrag.gameObject.GetComponentInChildren<People>().enabled = true;
+        }
         // Both positions are screen pixels, so 0.05 means the pointer did not move: a press and a
         // release on the same pixel give 0, and the object returns to its start.
         float toch = Vector2.Distance(Input.mousePosition, dragBeginPos);
@@ -186,10 +190,6 @@ public class PlayGoods : MonoBehaviour
         // The drop handlers below run in order dress, hand, eat, toothbrush, and the first one
         // that returns true ends the chain, so an object that fits two handlers is taken by the
         // earlier one.
-        if (spriteDrag.gameObject.GetComponentInChildren<People>() != null)
-        {
-            spriteDrag.gameObject.GetComponentInChildren<People>().enabled = true;
-        }
         //放下
         if (HandlePeopleDress(spriteDrag.transform))
         {
@@ -209,8 +209,8 @@ public class PlayGoods : MonoBehaviour
         }
         else
         {
-            // Reached when no handler claims the drop; HandlePeopleToothClean returns false on
-            // every path, so a stopped toothbrush also lands here.
+            // Reached when no handler claims the drop; a stopped toothbrush is claimed by
+            // HandlePeopleToothClean and placed once its move ends.
             GoNewPosition(spriteDrag.transform);
         }
         // The fall sound plays for every real drop, whichever branch handled it.
@@ -477,10 +477,10 @@ public class PlayGoods : MonoBehaviour
                                    });
                 break;
             }
-            else if (gameObj.layer == LayerMask.NameToLayer("Container") && gameObj.transform.parent != item)
+            else if (gameObj.layer == LayerMask.NameToLayer("Container") && gameObj.transform.parent != item && item.GetComponent<Item>() != null)
             {
                 // The hit must not be a direct child of the dragged item, so an object cannot be
-                // dropped into its own container.
+                // dropped into its own container; a thing without an Item tries farther hits.
                 Container container = gameObj.GetComponent<Container>();
 
                 Debug.Log("container: " + container.containerName);
@@ -580,8 +580,8 @@ public class PlayGoods : MonoBehaviour
             {
                 // A ground with a name accepts only items that the relation table scores above
                 // zero; an unnamed ground accepts anything. Rejected items try farther hits.
-                if (gameObj.GetComponent<PositionController>().groundName.Length > 0 &&
-                    ContainerData.instance.GetObjsRelation(item.GetComponent<Item>().itemName, gameObj.GetComponent<PositionController>().groundName) <= 0)
+                if (gameObj.GetComponent<PositionController>().groundName.Length > 0 && (item.GetComponent<Item>() == null ||
+                    ContainerData.instance.GetObjsRelation(item.GetComponent<Item>().itemName, gameObj.GetComponent<PositionController>().groundName) <= 0))
                 {
                     continue;
                 }
@@ -750,7 +750,7 @@ public class PlayGoods : MonoBehaviour
 
     /// <summary>
     /// Stops a running toothbrush and sends it 1 unit right and 1.5 units down before placing it
-    /// with GoNewPosition; returns false on every path.
+    /// with GoNewPosition; returns true only for a running toothbrush.
     /// </summary>
     private bool HandlePeopleToothClean(Transform item)
     {
@@ -763,6 +763,7 @@ public class PlayGoods : MonoBehaviour
             // dynimicGoods space.
             item.transform.parent = dynimicGoods;
             (item.DOLocalMove(new Vector3(item.localPosition.x + 1f, item.localPosition.y - 1.5f, item.localPosition.z), 0.5f)).OnComplete(() => GoNewPosition(item.transform));
+            return true;
         }
 
         return false;
@@ -809,7 +810,7 @@ public class PlayGoods : MonoBehaviour
         int maxSortingOrder = 0;
         for (int i = 0; i < peoples.Length; i++)
         {
-            if (peoples[i].transform != people)
+            if (peoples[i].transform.parent != people)
             {
                 float yoffset = Mathf.Abs(peoples[i].transform.position.y - people.position.y);
                 if (yoffset <= 0.1f)

@@ -33,6 +33,8 @@ public class UI_choosepeople : MonoBehaviour
 				choosepeople.GetComponent<PeoplescrollCon>().SetisChoose(isChoose: false);
 				choosepeople.Find("Container").transform.localPosition = default(Vector3);
 				transform.parent.GetComponent<Canvas>().sortingOrder = 20000;
+				beginTime = false;
+				timer = 0f;
 			}
 			else
 			{

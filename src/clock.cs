@@ -25,7 +25,7 @@ public class Clock : MonoBehaviour
     }
     void ShowTime(int h,int m,float animationTime = 0)
     {
-        float hourAngle = -((h - 3 + 12) % 12) * 360f / 12f - (m)*30/60f;
+        float hourAngle = -((h - 3 + 12) % 12) * 360f / 12f - (m % 60)*30/60f;
         transform.Find("Anchor/Hour").DORotate(new Vector3(0,0,hourAngle),animationTime,RotateMode.Fast);
         float minAngle = -(m - 15) * 360f / 60.0f;
         transform.Find("Anchor/Min").DORotate(new Vector3(0,0,minAngle),animationTime,RotateMode.FastBeyond360);

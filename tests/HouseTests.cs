@@ -54,15 +54,19 @@ public class HouseTests
     [Fact]
     public void J13_ATapPutsTheThingBackAndTrashTakesIt()
     {
-        HouseScene h = HouseScene.Build("Home");
+        HouseScene h = HouseScene.Build("Home", "boy1");
         Transform cup = h.Get("cup");
         Vector3 start = cup.position;
-        Vector3 p = World.Screen(start);
-        Engine.Press(p); Engine.Frame();
-        Engine.MoveTo(p + new Vector3(30, 30, 0)); Engine.Frame();
-        Engine.Release(); Engine.Frame();
+        foreach (Transform t in new[] { cup, h.Get("boy1") })
+        {
+            Vector3 p = World.Screen(t.position);
+            Engine.Press(p); Engine.Frame();
+            Engine.MoveTo(p + new Vector3(30, 30, 0)); Engine.Frame();
+            Engine.Release(); Engine.Frame();
+        }
         Assert.Equal(start, cup.position);
         Assert.Equal(3000, Order(cup));
+        Assert.True(h.Get("boy1/people").GetComponent<People>().enabled);
 
         Drop(cup, new Vector3(-7, -1.8f, 0));
         Engine.Run(1.2f);
@@ -98,11 +102,20 @@ public class HouseTests
         Assert.Equal(new Vector3(-2, -4, 0), brush.position);
         Assert.Equal(3000, Order(brush));
 
-        GameObject.Find("Game/Rooms/ALlivingRoom/Ground").GetComponent<PositionController>().groundName = "yard";
-        Drop(cup, new Vector3(-5, -3, 0));
+        GameObject bare = World.Sprite("bare", new Vector3(-2, -3, 0), new Vector2(0.6f, 0.6f), h.dynimic);
+        bare.AddComponent<SpriteDrag>();
+        h.goods.AddDragEvent(bare.transform);
+        Drop(bare.transform, new Vector3(-4, -1.8f, 0));
         Engine.Run(0.6f);
-        Assert.Equal(new Vector3(-5, -3, 0), cup.position);
-        Assert.Equal(20000, Order(cup));
+        Assert.Equal(new Vector3(-5, -4, 0), bare.transform.position);
+
+        GameObject.Find("Game/Rooms/ALlivingRoom/Ground").GetComponent<PositionController>().groundName = "yard";
+        foreach (Transform t in new[] { cup, bare.transform })
+        {
+            Assert.DoesNotContain("Exception", World.Output(() => { Drop(t, new Vector3(-5, -3, 0)); Engine.Run(0.6f); }));
+            Assert.Equal(new Vector3(-5, -3, 0), t.position);
+            Assert.Equal(20000, Order(t));
+        }
     }
 
     [Fact]
@@ -239,6 +252,13 @@ public class HouseTests
         Engine.Frame();
         clothes.SetParent(place.transform);
         Assert.Equal("clothes0", clothes.GetComponent<SpriteRenderer>().sprite.name);
+        PlayerPrefs.SetInt("shirt_DressIndex", 2);
+        GameObject shirt = World.Sprite("shirt", Vector3.zero, Vector2.one);
+        shirt.AddComponent<SpriteDrag>();
+        shirt.AddComponent<Clothes>().idx = 3;
+        Engine.Frame();
+        Assert.Same(h.dynimic, shirt.transform.parent);
+        Assert.Same(Resources.Load<Sprite>("Dress/2/clothes"), shirt.GetComponent<SpriteRenderer>().sprite);
 
         GameObject coat = World.Sprite("coat", Vector3.zero, Vector2.one, h.dynimic);
         coat.AddComponent<SpriteDrag>();

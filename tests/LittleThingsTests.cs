@@ -41,6 +41,10 @@ public class LittleThingsTests
         Assert.True(touch.enabled);
         Assert.Equal(Deg(-((now.Hour + 1 - 3 + 12) % 12) * 30f), Z(hour), 0);
         Assert.Equal(90, Z(min), 0);
+        World.Tap(new Vector3(3, 0, 0));
+        Engine.Run(1.1f);
+        Assert.Equal(Deg(-((now.Hour + 2 - 3 + 12) % 12) * 30f), Z(hour), 0);
+        Assert.Equal(90, Z(min), 0);
 
         var sw = new GameObject("switch").AddComponent<SwitchCon>();
         sw.onDisplay = Hand("on", sw.transform).GetComponent<SpriteRenderer>();
@@ -191,17 +195,21 @@ public class LittleThingsTests
             return g;
         });
         var parent = new GameObject("room").transform;
+        parent.position = new Vector3(10, 0, 0);
         Assert.False(NewbieGuide.instance.IsNewbieGuided());
         NewbieGuide.instance.Drag(parent, Vector3.zero, new Vector3(3, 0, 0));
         Transform guide = parent.Find("NewbieGuide(Clone)");
         Assert.Equal(new Vector3(1, -0.8f, 0), guide.localPosition);
         Engine.Run(1);
-        Assert.Equal(4, guide.Find("finger").position.x, 3);
+        Assert.Equal(14, guide.Find("finger").position.x, 3);
         NewbieGuide.instance.Touch(parent, new Vector3(2, 2, 0));
         Engine.Run(0.5f);
         Assert.Equal(1.9f, guide.Find("finger").position.y, 2);
         NewbieGuide.instance.HideFinger();
         Assert.False(guide.Find("finger").gameObject.activeSelf);
+        NewbieGuide.instance.Touch(parent, new Vector3(2, 2, 0));
+        Assert.True(guide.Find("finger").gameObject.activeSelf);
+        Assert.Equal(1, DOTween.Kill(guide.Find("finger")));
         NewbieGuide.instance.CloseNewbieGuided();
         Assert.True(NewbieGuide.instance.IsNewbieGuided());
 
@@ -245,6 +253,9 @@ public class LittleThingsTests
         });
         Assert.Contains("ad: native levelup 480 270 960x540", log);
         Assert.Contains("ad: hide native", log);
+        var closed = new GameObject("levelup").AddComponent<LoadingCloseSelf>();
+        Engine.Frame();
+        Assert.Contains("ad: hide native", World.Output(closed.CLoseLoadingpage));
     }
 
     static Color Pixel(GameObject board, Vector3 world)
