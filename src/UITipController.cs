@@ -18,7 +18,7 @@ public class UITipController : MonoBehaviour
         {
             if (_instance == null)
             {
-                _instance = new UITipController();
+                _instance = new GameObject("UITipController").AddComponent<UITipController>();
             }
             return _instance;
         }
@@ -26,9 +26,9 @@ public class UITipController : MonoBehaviour
 
     public void ShowShop()
     {
-        if (GameObject.Find("Canvas/UI_shoppage") != null)
+        if (GameObject.Find("Canvas").transform.Find("UI_shoppage") != null)
         {
-            GameObject.Find("Canvas/UI_shoppage").gameObject.SetActive(true);
+            GameObject.Find("Canvas").transform.Find("UI_shoppage").gameObject.SetActive(true);
         }
         else
         {
@@ -45,9 +45,9 @@ public class UITipController : MonoBehaviour
     }
     public void ShowTip()
     {
-        if (GameObject.Find("Canvas/UI_electricTip") != null)
+        if (GameObject.Find("Canvas").transform.Find("UI_electricTip") != null)
         {
-            GameObject.Find("Canvas/UI_electricTip").gameObject.SetActive(true);
+            GameObject.Find("Canvas").transform.Find("UI_electricTip").gameObject.SetActive(true);
         }
         else
         {

@@ -39,6 +39,7 @@ public class barbecueSmokeCon : MonoBehaviour
         }
         else
         {
+            AudioPlayer.Instance.StopSound("roast_sound");
             smoke.Stop(false);
         }
     }

@@ -62,11 +62,12 @@ public class conveyorCollider : MonoBehaviour {
 			             if(isfirstcharge){
 						    ElectricityManager.instance.PlayAddAnimation(transform.position);
 						    // The check comes before adding 20, so at 80 one coal brings the meter
-						    // to 100 and later coal adds nothing; isfirstcharge turns false only
-						    // when burncoalNum equals 5.
+						    // to 100 and later coal adds nothing; isfirstcharge turns false once
+						    // five coals have burnt.
 						    if(GameData.instance.GetelectricNum()<100){
 						    	GameData.instance.AddElectricNum(20);
 						    }
+						    burncoalNum++;
 			                if(burncoalNum==5){
 			                   Debug.Log("充电完成！");
 			                   isfirstcharge=false;
@@ -104,6 +105,7 @@ public class conveyorCollider : MonoBehaviour {
 						    if(GameData.instance.GetelectricNum()<100){
 						    	GameData.instance.AddElectricNum(20);
 						    }
+						    burncoalNum++;
 			                if(burncoalNum==5){
 			                   Debug.Log("充电完成！");
 			                   isfirstcharge=false;

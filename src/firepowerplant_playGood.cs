@@ -202,7 +202,7 @@ public class firepowerplant_playGood : MonoBehaviour {
     		} else if (gameObj.layer == LayerMask.NameToLayer ("Eat")) {
     		    // Only items whose relation to mouth is positive are swallowed, with a shorter 0.3
     		    // slide; others fall through to the next hit.
-    		    if(ContainerData.instance.GetObjsRelation(item.GetComponent<Item>().itemName,"mouth")>0){  //需要喂食    	    
+    		    if(item.GetComponent<Item>() != null && ContainerData.instance.GetObjsRelation(item.GetComponent<Item>().itemName,"mouth")>0){  //需要喂食    	    
     			    item.parent = dynimicGoods;
     			    item.localScale = Vector3.one;
 				    Transform toPlace = gameObj.transform.parent.Find("Place");
@@ -219,7 +219,7 @@ public class firepowerplant_playGood : MonoBehaviour {
     			    });
 	                break;
                 }
-    		} else if (gameObj.layer == LayerMask.NameToLayer ("Container") && gameObj.transform.parent != item) {
+    		} else if (gameObj.layer == LayerMask.NameToLayer ("Container") && gameObj.transform.parent != item && item.GetComponent<Item>() != null) {
     			Container container = gameObj.GetComponent<Container>();
                 Debug.Log("container: " + ContainerData.instance.GetObjsRelation(item.GetComponent<Item>().itemName,container.containerName));
     			// An unnamed container, a zero relation or a null result from GetItem all leave
@@ -255,14 +255,14 @@ public class firepowerplant_playGood : MonoBehaviour {
     		    	if (gameObjH.layer == LayerMask.NameToLayer ("Ground")) {
                         if (GetPositionInGround(gameObjH.transform, item, out pos)) {
         	                item.transform.DOMove(new Vector3(pos.x, pos.y, 0), 0.5f);
-        	                item.GetComponent<SpriteRenderer>().sortingOrder = (int)pos.w;
+        	                SetSortingOrder(item, (int)pos.w);
         	                break;
                         }
     		    	}
                 }
     		} else if (gameObj.layer == LayerMask.NameToLayer ("Ground")) {
     		    if (gameObj.GetComponent<PositionController>().groundName.Length > 0
-                    && ContainerData.instance.GetObjsRelation(item.GetComponent<Item>().itemName,gameObj.GetComponent<PositionController>().groundName) <= 0) continue;
+                    && (item.GetComponent<Item>() == null || ContainerData.instance.GetObjsRelation(item.GetComponent<Item>().itemName,gameObj.GetComponent<PositionController>().groundName) <= 0)) continue;
 				item.parent = dynimicGoods;
 				item.localScale = Vector3.one;
 				item.localRotation = Quaternion.Euler(0, 0, 0);
@@ -271,6 +271,7 @@ public class firepowerplant_playGood : MonoBehaviour {
         	        item.transform.DOMove(new Vector3(pos.x, pos.y, 0), 0.5f).OnComplete(delegate() {
         	        	if (people != null) {
         	        		people.Stand();
+							CheckPeopleOrderOffset(item);
 						}
         	        	Ball ball = item.GetComponent<Ball>();
         	        	if (ball != null) {
@@ -278,12 +279,11 @@ public class firepowerplant_playGood : MonoBehaviour {
 						}
         	        });
         	        // The sorting order is applied at once rather than after the tween; people are
-        	        // then lifted above anyone standing at the same height.
+        	        // lifted above anyone standing at the same height once they stand on the floor.
         	        if (people == null) {
                         SetSortingOrder(item, (int)pos.w);
         	        } else {
                         SetSortingOrder(item, (int)pos.w);
-						CheckPeopleOrderOffset(item);
         	        }
         	        
                 }

@@ -73,6 +73,7 @@ public class valveAnimationCon : MonoBehaviour
 		closeDoor.gameObject.SetActive (true);
 		openDoor.gameObject.SetActive (false);
 		watervalve.GetComponent<Animator> ().CrossFade ("close", 0.01f);
+		StopAllCoroutines ();
 		RotateFan = false;
 		timer = 0f;
 		rotatetimer = 0f;

@@ -310,14 +310,17 @@ public class ElectricTests
         foreach (string plant in new[] { "firepowerplant", "waterpowerplant", "windpowerplant" })
             Engine.AddScene(plant, () => { });
         UITipController.instance.ShowShop();
-        Assert.True(World.Find("Canvas/UI_shoppage"));
+        GameObject shop = World.Find("Canvas/UI_shoppage");
+        shop.SetActive(false);
+        UITipController.instance.ShowShop();
+        Assert.True(shop.activeSelf);
         UITipController.instance.ShowTip();
         GameObject tip = World.Find("Canvas/UI_electricTip");
         Engine.Frame();
         World.Click(tip.transform, "btn_quit");
         Assert.False(World.Find("Canvas/UI_electricTip"));
         UITipController.instance.ShowTip();
-        Assert.True(World.Find("Canvas/UI_electricTip"));
+        Assert.Same(tip, World.Find("Canvas/UI_electricTip"));
         UITipController.instance.ShowTip();
         Engine.Frame();
         World.Click("Canvas/UI_electricTip/btn_water");
@@ -399,6 +402,12 @@ public class ElectricTests
         Assert.True(con.transformerAnimation.GetComponent<DOTweenAnimation>().IsPlaying);
         Assert.True(con.lightAnimation.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("blink"));
         Assert.False(con.tips.gameObject.activeSelf);
+        for (int i = 0; i < 4; i++)
+        {
+            dynimic.Find("coalcar/coal2").position = new Vector3(1, 0.5f, 0);
+            Engine.Run(3.6f);
+        }
+        Assert.False(con.isfirstcharge);
 
         cabinet.OnSwitch(null);
         Assert.True(cabinet.IsOn());
@@ -563,6 +572,8 @@ public class ElectricTests
             HouseScene.Thing("apple", "apple", new Vector3(-4, -3, 0), dynimic);
             HouseScene.Thing("cup", "cup", new Vector3(-2, -3, 0), dynimic);
             HouseScene.Thing("hat", "hat", new Vector3(0, -3, 0), dynimic);
+            World.Sprite("brim", new Vector3(0, -3, 0), Vector2.one, dynimic.Find("hat"));
+            World.Sprite("bare", new Vector3(-1, -3, 0), new Vector2(0.6f, 0.6f), dynimic).AddComponent<SpriteDrag>();
             boy = HouseScene.Thing("boy1", "people", new Vector3(3, -3, 0), dynimic).transform;
             var playGood = goods.gameObject.AddComponent<firepowerplant_playGood>();
             playGood.dynimicGoods = dynimic;
@@ -588,9 +599,21 @@ public class ElectricTests
         Engine.Run(0.6f);
         Assert.Equal("table", cup.parent.parent.name);
 
+        PositionController floor = dynimic.parent.Find("Static/ground").GetComponent<PositionController>();
+        floor.groundName = "yard";
         Drop(hat, new Vector3(4, 2.5f, 0));
         Engine.Run(0.6f);
+        floor.groundName = "";
         Assert.Equal(new Vector3(4, -4, 0), hat.position);
         Assert.Equal(3000, hat.GetComponent<SpriteRenderer>().sortingOrder);
+        Assert.Equal(3000, hat.Find("brim").GetComponent<SpriteRenderer>().sortingOrder);
+
+        Transform bare = dynimic.Find("bare");
+        foreach (Vector3 at in new[] { new Vector3(-4, 1.2f, 0), new Vector3(0, 1.2f, 0) })
+        {
+            Drop(bare, at);
+            Engine.Run(0.6f);
+            Assert.Equal(-4, bare.position.y, 3);
+        }
     }
 }
