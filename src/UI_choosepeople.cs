@@ -22,7 +22,7 @@ public class UI_choosepeople : MonoBehaviour
 			{
 				camMove.transform.DOMoveY(0f, 0.2f).OnComplete(delegate
 				{
-					choosepeople.gameObject.SetActive(value: false);
+					choosepeople.gameObject.SetActive(false);
 					choosepeople.Find("Container").transform.localPosition = new Vector3(0f, -1f, 0f);
 					GetComponent<DOTweenAnimation>().DOPlay();
 				});
@@ -30,8 +30,8 @@ public class UI_choosepeople : MonoBehaviour
 				choosepeople.DOKill();
 				ischoose = false;
 				camMove.CanbeMove = true;
-				choosepeople.GetComponent<PeoplescrollCon>().SetisChoose(isChoose: false);
-				choosepeople.Find("Container").transform.localPosition = default(Vector3);
+				choosepeople.GetComponent<PeoplescrollCon>().SetisChoose(false);
+				choosepeople.Find("Container").transform.localPosition = Vector3.zero;
 				transform.parent.GetComponent<Canvas>().sortingOrder = 20000;
 				beginTime = false;
 				timer = 0f;
@@ -44,9 +44,9 @@ public class UI_choosepeople : MonoBehaviour
 				ischoose = true;
 				camMove.CanbeMove = false;
 				choosepeople.Find("Container").transform.localPosition = new Vector3(0f, 0.82f, 0f);
-				choosepeople.gameObject.SetActive(value: true);
+				choosepeople.gameObject.SetActive(true);
 				GetComponent<DOTweenAnimation>().DOPause();
-				choosepeople.GetComponent<PeoplescrollCon>().SetisChoose(isChoose: true);
+				choosepeople.GetComponent<PeoplescrollCon>().SetisChoose(true);
 				choosepeople.transform.localPosition = new Vector3(Camera.main.transform.position.x, choosepeople.transform.localPosition.y, choosepeople.transform.localPosition.z);
 				choosepeople.transform.Find("Container/Place").transform.localPosition = new Vector3(0f, choosepeople.transform.Find("Container/Place").transform.localPosition.y, choosepeople.transform.Find("Container/Place").transform.localPosition.z);
 				beginTime = true;
@@ -58,7 +58,7 @@ public class UI_choosepeople : MonoBehaviour
 
 	public void SetChoosepeopleFalse()
 	{
-		choosepeople.gameObject.SetActive(value: false);
+		choosepeople.gameObject.SetActive(false);
 	}
 
 	private void Update()
@@ -75,20 +75,20 @@ public class UI_choosepeople : MonoBehaviour
 				timer = 0f;
 				camMove.transform.DOMoveY(0f, 0.2f).OnComplete(delegate
 				{
-					choosepeople.gameObject.SetActive(value: false);
+					choosepeople.gameObject.SetActive(false);
 					choosepeople.Find("Container").transform.localPosition = new Vector3(0f, -1f, 0f);
 				});
 				GetComponent<RectTransform>().DOAnchorPosY(20f, 0.1f);
 				choosepeople.DOKill();
 				ischoose = false;
 				camMove.CanbeMove = true;
-				choosepeople.GetComponent<PeoplescrollCon>().SetisChoose(isChoose: false);
-				choosepeople.Find("Container").transform.localPosition = default(Vector3);
+				choosepeople.GetComponent<PeoplescrollCon>().SetisChoose(false);
+				choosepeople.Find("Container").transform.localPosition = Vector3.zero;
 			}
 			if (Input.GetMouseButton(0))
 			{
 				RaycastHit2D raycastHit2D = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
-				if ((bool)raycastHit2D.collider && raycastHit2D.collider.gameObject.name == "moveCollider")
+				if (raycastHit2D.collider && raycastHit2D.collider.gameObject.name == "moveCollider")
 				{
 					timer = 0f;
 				}
@@ -102,26 +102,26 @@ public class UI_choosepeople : MonoBehaviour
 		{
 			camMove.transform.DOMoveY(0f, 0.2f).OnComplete(delegate
 			{
-				choosepeople.gameObject.SetActive(value: false);
+				choosepeople.gameObject.SetActive(false);
 				choosepeople.Find("Container").transform.localPosition = new Vector3(0f, -1f, 0f);
 			});
 			GetComponent<RectTransform>().DOAnchorPosY(20f, 0.1f);
 			choosepeople.DOKill();
 			ischoose = false;
 			camMove.CanbeMove = true;
-			choosepeople.GetComponent<PeoplescrollCon>().SetisChoose(isChoose: false);
-			choosepeople.Find("Container").transform.localPosition = default(Vector3);
+			choosepeople.GetComponent<PeoplescrollCon>().SetisChoose(false);
+			choosepeople.Find("Container").transform.localPosition = Vector3.zero;
 			return;
 		}
-		gameObject.SetActive(value: true);
-		gameObject.SetActive(value: false);
+		gameObject.SetActive(true);
+		gameObject.SetActive(false);
 		GetComponent<RectTransform>().DOAnchorPosY(91f, 0.2f);
 		choosepeople.DOKill();
 		ischoose = true;
 		camMove.CanbeMove = false;
 		choosepeople.Find("Container").transform.localPosition = new Vector3(0f, 0.82f, 0f);
-		choosepeople.gameObject.SetActive(value: true);
-		choosepeople.GetComponent<PeoplescrollCon>().SetisChoose(isChoose: true);
+		choosepeople.gameObject.SetActive(true);
+		choosepeople.GetComponent<PeoplescrollCon>().SetisChoose(true);
 		choosepeople.transform.localPosition = new Vector3(Camera.main.transform.position.x, choosepeople.transform.localPosition.y, choosepeople.transform.localPosition.z);
 		choosepeople.transform.Find("Container/Place").transform.localPosition = new Vector3(0f, choosepeople.transform.Find("Container/Place").transform.localPosition.y, choosepeople.transform.Find("Container/Place").transform.localPosition.z);
 		beginTime = true;
