@@ -17,7 +17,7 @@ public class ContainerData : MonoBehaviour {
             if (_instance == null) {
                 _instance = new ContainerData();
             }
-            return _instance as ContainerData;
+            return _instance;
         }
     }
 

@@ -16,7 +16,7 @@ public class CoordinateTransform {
 				Vector2 MainCanvasSizeDelta = MainCanvas.sizeDelta;
 				int x0 = UnityEngine.Random.Range ((int) ( UnityEngine.Screen.width * 0.3f), (int) ( UnityEngine.Screen.width * 0.7f));
 				int y0 = UnityEngine.Random.Range ((int) ( UnityEngine.Screen.height * 0.3f), (int) ( UnityEngine.Screen.height * 0.7f));
-				Vector2 screenpos = new Vector2 ((float) x0, (float) y0);
+				Vector2 screenpos = new Vector2 (x0, y0);
 				Vector2 localpos ;
 				RectTransformUtility.ScreenPointToLocalPointInRectangle (parent, screenpos, Camera.main, out localpos);
 				return localpos;

@@ -28,7 +28,7 @@ public class HorizontalCameraCon : MonoBehaviour
     {
         Camera camera = Camera.main;
         float _x = camera.orthographicSize;
-        float _screenValue = (float)Screen.width / (float)Screen.height;
+        float _screenValue = (float)Screen.width / Screen.height;
         cameraHeight = _x * 2;
         cameraWidth = cameraHeight * _screenValue;
     }

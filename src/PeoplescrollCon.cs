@@ -477,7 +477,7 @@ public class PeoplescrollCon : MonoBehaviour {
     {
         Camera cam = Camera.main;
         float halfheight = cam.orthographicSize;
-        float screenratio = (float)Screen.width / (float)Screen.height;
+        float screenratio = (float)Screen.width / Screen.height;
         float height = halfheight * 2;
         float width = height * screenratio;
 

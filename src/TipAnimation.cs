@@ -25,9 +25,9 @@ public class TipAnimation : MonoBehaviour {
                 click2.GetComponent<SpriteRenderer>().DOFade(0, 0.5f);
                 click1.GetComponent<SpriteRenderer>().DOFade(0, 0.5f).OnComplete(() =>
                 {
-                    click3.GetComponent<SpriteRenderer>().color = new Color32((byte)255, (byte)255, (byte)255, (byte)0);
-                    click2.GetComponent<SpriteRenderer>().color = new Color32((byte)255, (byte)255, (byte)255, (byte)0);
-                    click1.GetComponent<SpriteRenderer>().color = new Color32((byte)255, (byte)255, (byte)255, (byte)0);
+                    click3.GetComponent<SpriteRenderer>().color = new Color32(255, 255, 255, 0);
+                    click2.GetComponent<SpriteRenderer>().color = new Color32(255, 255, 255, 0);
+                    click1.GetComponent<SpriteRenderer>().color = new Color32(255, 255, 255, 0);
                     click2.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
                 });
             });

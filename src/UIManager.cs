@@ -209,7 +209,7 @@ public class UIManager : MonoBehaviour
 
             if (parentalGate == null)
             {
-                parentalGate = Instantiate(parentalGatePrefab) as GameObject;
+                parentalGate = Instantiate(parentalGatePrefab);
             }
 
             parentalGate.SetActive(true);
@@ -236,7 +236,7 @@ public class UIManager : MonoBehaviour
 
             if (settingInst == null)
             {
-                settingInst = Instantiate(settingPrefab) as GameObject;
+                settingInst = Instantiate(settingPrefab);
             }
             settingInst.SetActive(true);
             settingInst.transform.SetParent(canvas);
@@ -258,7 +258,7 @@ public class UIManager : MonoBehaviour
                 releaxPrefab = Resources.Load<GameObject>("Prefabs/Releax/Releax");
             }
 
-            GameObject releaxPage = Instantiate(releaxPrefab) as GameObject;
+            GameObject releaxPage = Instantiate(releaxPrefab);
 
             releaxPage.SetActive(true);
             releaxPage.transform.SetParent(canvas);
@@ -284,7 +284,7 @@ public class UIManager : MonoBehaviour
                 shopPrefab = Resources.Load<GameObject>("Lorrofen/UI_shopall");
             }
 
-            GameObject shop = Instantiate(shopPrefab) as GameObject;
+            GameObject shop = Instantiate(shopPrefab);
 
             shop.SetActive(true);
             shop.transform.SetParent(canvas);
@@ -310,7 +310,7 @@ public class UIManager : MonoBehaviour
                 EvalutePrefab = Resources.Load<GameObject>("Lorrofen/UI_EvalutePage");
             }
 
-            GameObject rateUs = Instantiate(EvalutePrefab) as GameObject;
+            GameObject rateUs = Instantiate(EvalutePrefab);
             rateUs.name = "Evalute";
             rateUs.SetActive(true);
             rateUs.transform.SetParent(canvas);
@@ -333,7 +333,7 @@ public class UIManager : MonoBehaviour
                 ExchangePrefab = Resources.Load<GameObject>("Lorrofen/UI_Exchange");
             }
 
-            GameObject exchange = Instantiate(ExchangePrefab) as GameObject;
+            GameObject exchange = Instantiate(ExchangePrefab);
             exchange.name = "UI_Exchange";
             exchange.SetActive(true);
             exchange.transform.SetParent(canvas);
@@ -356,7 +356,7 @@ public class UIManager : MonoBehaviour
                 AboutPagePrefab = Resources.Load<GameObject>("Lorrofen/UI_AboutUs");
             }
 
-            GameObject aboutUs = Instantiate(AboutPagePrefab) as GameObject;
+            GameObject aboutUs = Instantiate(AboutPagePrefab);
             aboutUs.name = "AboutUs";
             aboutUs.SetActive(true);
             aboutUs.transform.SetParent(canvas);
@@ -379,7 +379,7 @@ public class UIManager : MonoBehaviour
                 ADshowPrefab = Resources.Load<GameObject>("Lorrofen/UI_ADtip");
             }
 
-            GameObject adTip = Instantiate(ADshowPrefab) as GameObject;
+            GameObject adTip = Instantiate(ADshowPrefab);
             adTip.name = "ADTip";
             adTip.SetActive(true);
             adTip.transform.SetParent(canvas);
@@ -402,7 +402,7 @@ public class UIManager : MonoBehaviour
                 unlockPrefab = Resources.Load<GameObject>("Lorrofen/evaluteUnlock");
             }
 
-            GameObject unlock = Instantiate(unlockPrefab) as GameObject;
+            GameObject unlock = Instantiate(unlockPrefab);
             unlock.name = "evaluteUnlock";
             unlock.SetActive(true);
             unlock.transform.SetParent(canvas);

@@ -146,7 +146,7 @@ public class conveyorCollider : MonoBehaviour {
 	void GenerateCoal2(){
 		GameObject coal = Resources.Load("GamePrefab/1_firepowerplant/coal2") as GameObject;
 		Vector3 pos = coal.transform.position;
-		coal = (GameObject)GameObject.Instantiate(coal);
+		coal = GameObject.Instantiate(coal);
 		coal.transform.SetParent(transform.parent.parent.parent.transform.Find("Dynimic/coalcar").transform);
 		coal.transform.localScale = new Vector3(1,1,1);
 		// Renaming drops the (Clone) suffix Instantiate adds, which the name checks in
@@ -158,7 +158,7 @@ public class conveyorCollider : MonoBehaviour {
 	void GenerateCoal3(){
 		GameObject coal = Resources.Load("GamePrefab/1_firepowerplant/coal3") as GameObject;
 		Vector3 pos = coal.transform.position;
-		coal = (GameObject)GameObject.Instantiate(coal);
+		coal = GameObject.Instantiate(coal);
 		coal.transform.SetParent(transform.parent.parent.parent.transform.Find("Dynimic").transform);
 		coal.transform.localScale = new Vector3(1,1,1);
 		coal.name ="coal3";
