@@ -17,10 +17,8 @@ public class Clock : MonoBehaviour
 
     void ShowTimeNow()
     {
-        int hour = System.DateTime.Now.Hour;
-        int min = System.DateTime.Now.Minute;
-        this.hour = hour;
-        this.min = min;
+        hour = System.DateTime.Now.Hour;
+        min = System.DateTime.Now.Minute;
         ShowTime(hour,min);
     }
     void ShowTime(int h,int m,float animationTime = 0)

@@ -42,20 +42,19 @@ public class EventUtil {
 	                                Action<SpriteDrag> onDragAction = null,
 	                                Action<SpriteDrag> onEndDragAction = null)
 	{
-		SpriteDrag sd = dragItem;
-		if (sd != null) {
+		if (dragItem != null) {
 			if(null != onDragAction) {
-				sd.OnDragAction += onDragAction;
+				dragItem.OnDragAction += onDragAction;
 			}
 			if(null != onBeginDragAction) {
-				sd.OnBeginDragAction += onBeginDragAction;
+				dragItem.OnBeginDragAction += onBeginDragAction;
 			}
 			if(null != onEndDragAction) {
-				sd.OnEndDragAction += onEndDragAction;
+				dragItem.OnEndDragAction += onEndDragAction;
 			}
 			if (null != onPrevBeginDragAction)
 			{
-				sd.OnPrevBeginDragAction += onPrevBeginDragAction;
+				dragItem.OnPrevBeginDragAction += onPrevBeginDragAction;
 			}
 		}
 		return true;
@@ -140,20 +139,19 @@ public class EventUtil {
 	                                Action<SpriteDragInPolygon> onDragAction = null,
 	                                Action<SpriteDragInPolygon> onEndDragAction = null)
 	{
-		SpriteDragInPolygon sd = dragItem;
-		if (sd != null) {
+		if (dragItem != null) {
 			if(null != onDragAction) {
-				sd.OnDragAction += onDragAction;
+				dragItem.OnDragAction += onDragAction;
 			}
 			if(null != onBeginDragAction) {
-				sd.OnBeginDragAction += onBeginDragAction;
+				dragItem.OnBeginDragAction += onBeginDragAction;
 			}
 			if(null != onEndDragAction) {
-				sd.OnEndDragAction += onEndDragAction;
+				dragItem.OnEndDragAction += onEndDragAction;
 			}
 			if (null != onPrevBeginDragAction)
 			{
-				sd.OnPrevBeginDragAction += onPrevBeginDragAction;
+				dragItem.OnPrevBeginDragAction += onPrevBeginDragAction;
 			}
 		}
 		return true;
@@ -210,20 +208,19 @@ public class EventUtil {
 	                                Action<UGUIDrag, PointerEventData> onDragAction = null,
 	                                Action<UGUIDrag, PointerEventData> onEndDragAction = null)
 	{
-		UGUIDrag sd = dragItem;
-		if (sd != null) {
+		if (dragItem != null) {
 			if(null != onDragAction) {
-				sd.OnDragAction += onDragAction;
+				dragItem.OnDragAction += onDragAction;
 			}
 			if(null != onBeginDragAction) {
-				sd.OnBeginDragAction += onBeginDragAction;
+				dragItem.OnBeginDragAction += onBeginDragAction;
 			}
 			if(null != onEndDragAction) {
-				sd.OnEndDragAction += onEndDragAction;
+				dragItem.OnEndDragAction += onEndDragAction;
 			}
 			if (null != onPrevBeginDragAction)
 			{
-				sd.OnPrevBeginDragAction += onPrevBeginDragAction;
+				dragItem.OnPrevBeginDragAction += onPrevBeginDragAction;
 			}
 		}
 		return true;
@@ -281,17 +278,16 @@ public class EventUtil {
 	                            UnityEngine.Events.UnityAction<TriggerEvent, Collider2D> onTriggerEventStay = null,
 	                            UnityEngine.Events.UnityAction<TriggerEvent, Collider2D> onTriggerEventExit = null)
 	{
-		TriggerEvent data = triggerEvent;
-		if (data != null) {
+		if (triggerEvent != null) {
 			if(null != onTriggerEventEnter) {
-				data.onTriggerEnter2D = onTriggerEventEnter;
+				triggerEvent.onTriggerEnter2D = onTriggerEventEnter;
 			}
 			if(null != onTriggerEventExit) {
-				data.onTriggerExit2D = onTriggerEventExit;
+				triggerEvent.onTriggerExit2D = onTriggerEventExit;
 			}
 			if (null != onTriggerEventStay)
 			{
-				data.onTriggerStay2D = onTriggerEventStay;
+				triggerEvent.onTriggerStay2D = onTriggerEventStay;
 			}
 		}
 		return true;

@@ -9,7 +9,6 @@ public class ImagePlus: Image {
     public override bool IsRaycastLocationValid (Vector2 screenPoint, Camera eventCamera)
     {
         RectTransform rts = transform.Find("mask").GetComponent<RectTransform>();
-        bool IsRaycastLocationValid = !RectTransformUtility.RectangleContainsScreenPoint (rts, screenPoint, eventCamera);
-        return IsRaycastLocationValid;
+        return !RectTransformUtility.RectangleContainsScreenPoint (rts, screenPoint, eventCamera);
     }
 }

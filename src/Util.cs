@@ -27,16 +27,15 @@ public class Util : MonoBehaviour
     }
 
     public static bool AddSpriteDragAction(SpriteDrag dragItem, System.Action<SpriteDrag> onPrevBeginDragAction=null, System.Action<SpriteDrag> onBeginDragAction=null, System.Action<SpriteDrag> onDragAction=null, System.Action<SpriteDrag> onEndDragAction=null){
-        var dragItemCon = dragItem;
-        if(dragItemCon != null){
+        if(dragItem != null){
             if(onPrevBeginDragAction != null)
-                dragItemCon.OnPrevBeginDragAction += onPrevBeginDragAction;
+                dragItem.OnPrevBeginDragAction += onPrevBeginDragAction;
             if(onBeginDragAction != null)
-                dragItemCon.OnBeginDragAction += onBeginDragAction;
+                dragItem.OnBeginDragAction += onBeginDragAction;
             if(onDragAction != null)
-                dragItemCon.OnDragAction += onDragAction;
+                dragItem.OnDragAction += onDragAction;
             if(onEndDragAction != null)
-                dragItemCon.OnEndDragAction += onEndDragAction;
+                dragItem.OnEndDragAction += onEndDragAction;
         }
         return true;
     }
