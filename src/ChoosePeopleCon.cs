@@ -120,7 +120,7 @@ public class ChoosePeopleCon : MonoBehaviour {
         {
             tempx = 0;
         }
-        else if (tempPos.x <-(currentNum-maxNum)*2)
+        else if (tempPos.x <-(currentNum-maxNum)*singleDistance)
         {
             if (currentNum < maxNum)
             {
@@ -128,7 +128,7 @@ public class ChoosePeopleCon : MonoBehaviour {
             }
             else
             {
-                tempx = -(currentNum - maxNum)*2;
+                tempx = -(currentNum - maxNum)*singleDistance;
             }
            
         }
@@ -200,7 +200,7 @@ public class ChoosePeopleCon : MonoBehaviour {
         int temp = 0;
         foreach (var item in sortedPeoplePos.Keys)
         {
-            item.DOLocalMove(new Vector3(temp*2+0.5f,0,0), 0.5f);
+            item.DOLocalMove(new Vector3(temp*singleDistance+0.5f,0,0), 0.5f);
             temp++;
         }
     }
