@@ -61,7 +61,7 @@ public class valveAnimationCon : MonoBehaviour
 		closeDoor.gameObject.SetActive (false);
 		openDoor.gameObject.SetActive (true);
 		watervalve.GetComponent<Animator> ().CrossFade ("open", 0.01f);
-		StartCoroutine (WaitAttackStop ());
+		StartCoroutine (WaitOpenEnd ());
 		AudioPlayer.Instance.PlaySound ("valve_sound");
 		AudioPlayer.Instance.PlaySound ("water_flush_sound");
 		tips.gameObject.SetActive (false);
@@ -83,7 +83,7 @@ public class valveAnimationCon : MonoBehaviour
 		//关闭循环流水声 电声
 	}
 
-	private IEnumerator WaitAttackStop () //转换到流动状态
+	private IEnumerator WaitOpenEnd () //转换到流动状态
 	{
 		yield return null;
 		var stateinfo = watervalve.GetComponent<Animator> ().GetCurrentAnimatorStateInfo (0);
@@ -95,7 +95,7 @@ public class valveAnimationCon : MonoBehaviour
 			AudioPlayer.Instance.PlayMusic("generator_sound");
 			//开启循环流水声 电声
 		} else {
-			StartCoroutine (WaitAttackStop ());
+			StartCoroutine (WaitOpenEnd ());
 		}
 	}
 
